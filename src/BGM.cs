@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class BGM : MonoBehaviour
+{
+    public AudioClip[] audioClips;
+    public String[] names;
+    public AudioSource source;
+    public GameObject currentBGM;
+
+    public BGM()
+    {
+    }
+
+    public virtual void Start()
+    {
+        // Keeps music playing across scene loads.
+        Application.DontDestroyOnLoad(gameObject);
+    }
+
+    public static void play(String s)
+    {
+        // Needs a scene object named exactly "BGM"; Find returns null otherwise and the call
+        // throws.
+        GameObject.Find("BGM").SendMessage("playBGM", s);
+    }
+
+    public virtual void playBGM(String s)
+    {
+        AudioClip ac = null;
+        // The old track fades out on its own instance while the new one fades in, so the two
+        // overlap briefly.
+        if (currentBGM)
+            currentBGM.SendMessage("fadeOut");
+        for (int i = 0; i < names.Length; i++)
+            if (names[i] == s)
+            {
+                // With no matching name ac stays null and the new instance gets a null clip.
+                ac = audioClips[i];
+                break;
+            }
+        // Each track gets its own instance so that fades on different tracks never share the
+        // inProcess flag.
+        GameObject gameObject = ((AudioSource) ((AudioSource) Instantiate(source, Vector3.zero, Quaternion.identity)).GetComponent(typeof(AudioSource))).gameObject;
+        gameObject.transform.parent = this.transform;
+        gameObject.SendMessage("setClip", ac);
+        gameObject.name = "BGM Instance";
+        currentBGM = gameObject;
+    }
+
+    public virtual void stopBGM()
+    {
+        Debug.Log("stopBGM");
+        if (currentBGM)
+            currentBGM.SendMessage("fadeOut");
+    }
+
+    public virtual void deleteBGM()
+    {
+        Debug.Log("deleteBGM");
+        // Destroys every child at once with no fade, including one still fading out.
+        foreach (Transform child in this.transform)
+            Destroy(child.gameObject);
+    }
+
+    public virtual void setBGMVolume(float i)
+    {
+        if (currentBGM)
+            currentBGM.SendMessage("setVolume", i);
+    }
+
+    public static void setVolume(float i)
+    {
+        GameObject.Find("BGM").SendMessage("setBGMVolume", i);
+    }
+
+    public static void stop()
+    {
+        GameObject.Find("BGM").SendMessage("stopBGM");
+    }
+
+    public static void delete()
+    {
+        GameObject.Find("BGM").SendMessage("deleteBGM");
+    }
+}

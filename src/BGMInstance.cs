@@ -1,0 +1,81 @@
+using System.Collections;
+using UnityEngine;
+
+[System.Serializable]
+public class BGMInstance : MonoBehaviour
+{
+    public bool inProcess;
+    public float originalVolume;
+
+    public BGMInstance()
+    {
+        originalVolume = 1;
+    }
+
+    public virtual void setClip(AudioClip c)
+    {
+        audio.clip = c;
+        StartCoroutine(fadeIn());
+    }
+
+    /// <summary>
+    /// Only one fade runs at a time; a second fade or setVolume started while inProcess is true
+    /// returns at once and is dropped.
+    /// </summary>
+    public virtual IEnumerator fadeIn()
+    {
+        if (inProcess)
+            yield break;
+        inProcess = true;
+        audio.Play();
+        // Rises by the frame's delta each step, so a fade from 0 to full volume 1 reaching the 0.6
+        // cap takes about 0.6 seconds.
+        while (audio.volume < system.BGMVolume * 0.6f)
+        {
+            audio.volume = audio.volume + system.deltaTime;
+            yield return null;
+        }
+        // Snaps to the cap because the last step can overshoot it.
+        audio.volume = system.BGMVolume * 0.6f;
+        inProcess = false;
+    }
+
+    public virtual IEnumerator fadeOut()
+    {
+        if (inProcess)
+            yield break;
+        inProcess = true;
+        while (audio.volume > 0)
+        {
+            // Falls twice as fast as fadeIn, so 0.6 takes about 0.3 seconds.
+            audio.volume = audio.volume - system.deltaTime * 2;
+            yield return null;
+        }
+        audio.volume = 0;
+        inProcess = false;
+        // The instance removes itself once silent, so the caller never destroys it.
+        Destroy(gameObject);
+    }
+
+    public virtual IEnumerator setVolume(float i)
+    {
+        Debug.Log("setVolume " + i);
+        
+        if (inProcess)
+            yield break;
+        inProcess = true;
+        // MoveTowards lands exactly on the target, so this equality test ends the loop.
+        while (originalVolume != i * system.BGMVolume * 0.6f)
+        {
+            originalVolume = Mathf.MoveTowards(originalVolume, i * system.BGMVolume * 0.6f, system.deltaTime * 0.3f);
+            yield return null;
+        }
+        inProcess = false;
+    }
+
+    public virtual void Update()
+    {
+        if (system.BGMVolume != audio.volume * originalVolume)
+            audio.volume = Mathf.MoveTowards(audio.volume * originalVolume, system.BGMVolume, Time.deltaTime * 2);
+    }
+}
