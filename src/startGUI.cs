@@ -5,7 +5,7 @@ using UnityEngine;
 
 
 [System.Serializable]
-public class startGUI : MonoBehaviour {
+public class startGUI : MonoBehaviour, ICallable {
 	public float rat;
 	public  Texture posterJp;
 	public  Texture posterEn;
@@ -79,7 +79,7 @@ public class startGUI : MonoBehaviour {
 			if(system.iconButton(system.scaleRect((int)(w*3.6f),0,w,h), system.lang(videoTex,videoTexJp))){
 				// The video panel is handed to message as a callback, so goVideo draws its
 				// contents when message calls it.
-				message.addMessage(goVideo);
+				message.addMessage(this);
 			}		
 			GUI.EndGroup();
 			// Changing language first refreshes every product's title and description, then asks
@@ -117,6 +117,7 @@ public class startGUI : MonoBehaviour {
 	  	showStart = true;
 	  }
 	
+	public object Call(object[] args){ goVideo(); return null; }
 	public virtual  void  goVideo (){
 		// The link is shown only for English or Japanese; any other language gets just the notice
 		// text.

@@ -1,0 +1,32 @@
+// Shared set-up: one engine world at a time, a fresh PlayerPrefs file per test, quiet logs.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class TestWorld : IDisposable
+{
+	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+	protected readonly StringWriter output = new StringWriter();
+
+	protected TestWorld()
+	{
+		Debug.quiet = true;
+		UnityEngine.Random.seed = 1;
+		PlayerPrefs.path = prefsFile;
+		Engine.Reset();
+		Engine.errors = 0;
+		Host.Out = output;
+	}
+
+	/// <summary>Forgets the in-memory prefs so the next read comes from the file, as after a restart.</summary>
+	protected void ReadPrefsAgain() { PlayerPrefs.path = prefsFile; }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		File.Delete(prefsFile);
+	}
+}
