@@ -19,6 +19,20 @@ public abstract class TestWorld : IDisposable
 		Engine.Reset();
 		Engine.errors = 0;
 		Host.Out = output;
+		// The scripts' statics outlive a scene, as they outlive a restart of the host only in memory.
+		message.messages.Clear();
+		SE.SEs.Clear();
+		flag.flags.Clear();
+		system.noButton = false;
+		Time.timeScale = 1;
+	}
+
+	/// <summary>Starts the host at a scene and runs the commands, one a line; returns the last look.</summary>
+	protected string Play(string scene, string commands)
+	{
+		if (scene != null) Host.Start(scene);
+		foreach (var line in commands.Split('\n')) Host.Run(line.Trim());
+		return Host.Look();
 	}
 
 	/// <summary>Forgets the in-memory prefs so the next read comes from the file, as after a restart.</summary>
