@@ -184,20 +184,20 @@ public class setting : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Every change of a toggle saves the settings at once.
+	/// Every change of a toggle saves the settings a frame later, once the caller has stored it.
 	/// </summary>
 	public bool toggleButton (object rec,bool b) {
 		var r = b;
 		if(b) {
 			if(system.iconButton((Rect)rec,onButton)) {
 				r = false;
-				save();
+				Invoke("save",0);
 			}
 		}
 		else if(!b) {
 			if(system.iconButton((Rect)rec,offButton)) {
 				r = true;
-				save();
+				Invoke("save",0);
 			}
 		}
 		

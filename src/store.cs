@@ -224,7 +224,7 @@ public class store : MonoBehaviour {
 		Debug.Log(system.points + "--" + productToShow.price);
 		// This does not check that points cover the price; OnGUI only shows the button when they
 		// do.
-		system.points -= productToShow.price;
+		system.addPoints(-productToShow.price);
 		Debug.Log(system.points);
 		productToShow.bought = true;
 		productToShow.gameObject.SendMessage("activate");
