@@ -55,7 +55,7 @@ public class coin : MonoBehaviour
         }
         // The amount is credited only on arrival, just before the sound plays and the coin is
         // destroyed.
-        if (toWallet) system.points += amount;
+        if (toWallet) system.addPoints(amount);
         else system.score += amount;
         SE.play("coin", "dont");
         Destroy(gameObject);
