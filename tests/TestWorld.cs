@@ -24,6 +24,7 @@ public abstract class TestWorld : IDisposable
 		SE.SEs.Clear();
 		flag.flags.Clear();
 		system.noButton = false;
+		system.points = 0;
 		Time.timeScale = 1;
 	}
 
