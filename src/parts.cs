@@ -87,10 +87,10 @@ public class parts : MonoBehaviour {
 	}
 	
 	public bool moveCheck (Vector3 dir) {
-		// Sets moveChecked as a side effect, so move() on this part reuses the result instead of
-		// checking again.
+		// Sets moveChecked and movable as a side effect, so move() on this part reuses the result
+		// instead of checking again.
 		moveChecked = true;
-		return registration.checkPlace(transform.position + dir.normalized)?true:false;
+		return movable = registration.checkPlace(transform.position + dir.normalized)?true:false;
 	}
 	
 	public bool checkHit (Vector3 dir) {
