@@ -245,6 +245,8 @@ public class burnable : MonoBehaviour {
 			smoke.maxEmission = 0;
 		}
 	}
+	public void addHeat(float h){ addHeat(h,"white"); }
+	public void addHeat(UnityScript.Lang.Array a){ addHeat((float)a[0],(string)a[1]); }
 	public IEnumerator spawnFireFly(string col, float t){
 		if(!system.fireFlyOn) yield break;
 		if(fireFlyLock) yield break;
@@ -345,8 +347,8 @@ public class burnable : MonoBehaviour {
 		frozen = true;
 		// Starts the emit loop while frozen, so the object sends cold to its neighbours with
 		// fireColor set to ice.
-		emitHeat();
 		fireColor = "ice";
+		emitHeat();
 		
 		GameObject f = null;
 		if(!fire){
