@@ -25,6 +25,7 @@ public abstract class TestWorld : IDisposable
 		flag.flags.Clear();
 		system.noButton = false;
 		Time.timeScale = 1;
+		superBouncy.on = getIcy.on = getGiftSkin.on = heatVisualizer.on = getHeatRing.on = getPositioner.on = getDropWhite.on = getOxygenBox.on = fireWork.on = getGas.red = getGas.green = getGas.blue = getDynamite.red = getDynamite.green = getDynamite.blue = false;
 	}
 
 	/// <summary>Starts the host at a scene and runs the commands, one a line; returns the last look.</summary>
