@@ -185,6 +185,7 @@ public class burnable : MonoBehaviour {
 			if(hhh>0)temperature += hhh*(1/system.speedCoefficient) * Mathf.Pow(system.steppedOxygen*0.01f,2);
 			else temperature += hhh*(1/system.speedCoefficient);
 			addColor(col,hhh);
+			StartCoroutine(spawnFireFly(col,hhh));
 			// The small offset keeps the ratio above zero at temperature 0, so smoke emission is
 			// never exactly zero there.
 			float s = (temperature+0.0001f)/lightingTemperature;
