@@ -134,7 +134,7 @@ public class EffectTests : InGame
 		var block = Spawn(crate.iceObject, Vector3.zero);
 		block.AddComponent(typeof(Collider));
 		new GameObject("burningPoint").transform.parent = block.transform;
-		block.transform.position = crate.transform.position + Vector3.left;
+		block.transform.position = crate.transform.position + new Vector3(-1, 0, 0);
 		Play(null, "wait 0.5");
 		Assert.True(crate.temperature < 0);
 		block.SendMessage("emitHeat");
@@ -165,7 +165,7 @@ public class EffectTests : InGame
 		{
 			Play(null, "wait 0.1");
 			float y = wall.transform.position.y - wall.iniPos.y;
-			top = Mathf.Max(top, y);
+			top = System.Math.Max(top, y);
 			back |= top > 0 && y == 0;
 			fire = fire ?? GameObject.Find("wallFire(Clone)");
 		}

@@ -41,23 +41,23 @@ public class GridTests : TestWorld
 		Play(null, "wait 0.1");
 
 		box.moveAll(new Vector3(3, 0, 0));
-		box.moveAll(Vector3.right);
+		box.moveAll(new Vector3(1, 0, 0));
 		Assert.Equal("1,0 2,-1", At(a, b)); // one cell, and the second call within 0.1 s is dropped
 		Assert.False(reg.checkPlace(new Vector3(1, 0, 0)));
 		var wall = new GameObject("wall");
 		wall.transform.position = new Vector3(3, -1, 0);
 		reg.register(wall);
 		Play(null, "wait 0.2");
-		box.moveAll(Vector3.right);
+		box.moveAll(new Vector3(1, 0, 0));
 		Assert.Equal("1,0 2,-1", At(a, b)); // b's cell is taken: neither moves
 		Object.Destroy(wall);
 		Play(null, "wait 0.2");
-		box.moveAll(Vector3.right);
+		box.moveAll(new Vector3(1, 0, 0));
 		Play(null, "wait 0.2");
-		box.moveAll(Vector3.right);
+		box.moveAll(new Vector3(1, 0, 0));
 		Assert.Equal("3,0 4,-1", At(a, b));
 		Play(null, "wait 0.2");
-		box.moveAll(Vector3.right);
+		box.moveAll(new Vector3(1, 0, 0));
 		Assert.Equal("3,0 4,-1", At(a, b)); // past the edge
 		var n = reg.registerds.length;
 		Assert.True(reg.checkPlace(new Vector3(1, 0, 0))); // a's first destination has moved on:

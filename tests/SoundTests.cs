@@ -38,14 +38,14 @@ public class SoundTests : TestWorld
 		Play("start", "wait 2.5\nclick 112 512\nwait 2.2");
 		var crates = GameObject.Find("burnables").transform.Cast<Transform>().ToArray();
 		// Over the threshold of 3: each side of the hit sounds, volume (10 - 3) / 20, drifting back to full.
-		crates[1].position = crates[0].position + Vector3.right * 0.5f;
-		crates[1].rigidbody.velocity = Vector3.left * 10;
+		crates[1].position = crates[0].position + new Vector3(1, 0, 0) * 0.5f;
+		crates[1].rigidbody.velocity = new Vector3(-1, 0, 0) * 10;
 		Play(null, "wait 0.03");
 		Assert.Equal(2, output.ToString().Split('\n').Count(l => l == "play: impact"));
 		Assert.InRange(Newest.pitch, 0.8f, 1.2f);
 		Assert.InRange(Newest.volume, 0.35f, 0.35f + 2 / 30f);
-		crates[3].position = crates[2].position + Vector3.right * 0.5f;
-		crates[3].rigidbody.velocity = Vector3.left * 2; // under it: silent
+		crates[3].position = crates[2].position + new Vector3(1, 0, 0) * 0.5f;
+		crates[3].rigidbody.velocity = new Vector3(-1, 0, 0) * 2; // under it: silent
 		Play(null, "wait 0.03");
 		Assert.Equal(2, output.ToString().Split('\n').Count(l => l == "play: impact"));
 

@@ -136,8 +136,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) => Get(key, "string") ?? defaultValue;
 
         public static bool HasKey(string key) => Data().ContainsKey(key);
-        public static void DeleteKey(string key) { Data().Remove(key); Write(); }
         public static void DeleteAll() { Data().Clear(); Write(); }
-        public static void Save() => Write();
     }
 }

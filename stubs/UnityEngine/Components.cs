@@ -244,7 +244,6 @@ namespace UnityEngine
 	{
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
-		public Collider collider { get { return contacts[0].otherCollider; } }
 	}
 
 	public static class Physics
@@ -275,8 +274,8 @@ namespace UnityEngine
 					float b = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
 					if (Mathf.Abs(v) < 1e-6f) { if (o < a || o > b) miss = true; continue; }
 					float t1 = (a - o) / v, t2 = (b - o) / v;
-					enter = Mathf.Max(enter, Mathf.Min(t1, t2));
-					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+					enter = Math.Max(enter, Math.Min(t1, t2));
+					exit = Math.Min(exit, Math.Max(t1, t2));
 					if (enter > exit) miss = true;
 				}
 				if (!miss && enter <= distance && enter < best)

@@ -36,17 +36,6 @@ namespace UnityScript.Lang
             return InnerList.Count;
         }
 
-        public int Push(object value) { InnerList.Add(value); return InnerList.Count; }
-
-        /// <summary>Removes and returns the first item (null when empty).</summary>
-        public object Shift()
-        {
-            if (InnerList.Count == 0) return null;
-            object first = InnerList[0];
-            InnerList.RemoveAt(0);
-            return first;
-        }
-
         public override string ToString()
         {
             var sb = new StringBuilder();
