@@ -304,13 +304,14 @@ namespace UnityEngine
 		internal static void Contacts(HashSet<(Collider, Collider)> touching)
 		{
 			var all = Engine.Colliders().ToList();
+			var bodies = all.Select(c => c.body).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			var messages = new List<(Collider a, Collider b, bool enter)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					var a = all[i]; var b = all[j];
-					var ra = a.body; var rb = b.body;
+					var ra = bodies[i]; var rb = bodies[j];
 					if ((!ra && !rb) || ra == rb || !Overlap(a, b)) continue;
 					now.Add((a, b));
 					messages.Add((a, b, !touching.Contains((a, b))));

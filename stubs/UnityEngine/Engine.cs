@@ -32,6 +32,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> receiverCache = new Dictionary<(Type, string), MethodInfo[]>();
 		static bool building;
 		static string pendingScene;
 		static float fixedTime;
@@ -329,9 +330,10 @@ namespace UnityEngine
 		{
 			MethodInfo none = null, one = null;
 			object arg = null;
-			foreach (var m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			if (!receiverCache.TryGetValue((mb.GetType(), name), out var receivers))
+				receiverCache[(mb.GetType(), name)] = receivers = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == name).ToArray();
+			foreach (var m in receivers)
 			{
-				if (m.Name != name) continue;
 				var ps = m.GetParameters();
 				if (ps.Length == 0) none = none ?? m;
 				else if (ps.Length == 1 && hasValue && one == null && TryConvert(value, ps[0].ParameterType, out var a)) { one = m; arg = a; }
@@ -365,11 +367,7 @@ namespace UnityEngine
 			if (go == null) return original.CloneAsset();
 			var map = new Dictionary<Object, Object>();
 			var pairs = new List<(Component from, Component to)>();
-			var wasBuilding = building;
-			building = true;
-			GameObject copy;
-			try { copy = CloneTree(go, map, pairs); }
-			finally { building = wasBuilding; }
+			var copy = CloneTree(go, map, pairs);
 			foreach (var (from, to) in pairs) CopyFields(from, to, map);
 			foreach (var (from, to) in pairs) to.OnCloned();
 			copy.name = go.name + "(Clone)";
