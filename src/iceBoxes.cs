@@ -26,8 +26,7 @@ public class iceBoxes : MonoBehaviour
         {
             this.SendMessage("complete");
             completed = true;
-            // Completion clears a static flag on waitFor.
-            waitFor.waitForOn = false;
+            iceBoxesOn = false;
         }
     }
 

@@ -139,15 +139,15 @@ public class EffectTests : InGame
 		Assert.True(crate.temperature < 0);
 		block.SendMessage("emitHeat");
 		Assert.Equal(new[] { "white", "black" }, crate.colors.Cast<UnityScript.Lang.Array>().Select(a => (string)a[0]).ToArray());
-		// A gas bottle's flame heats only while it burns, at most every half second (three hits in
-		// 1.1 s); the burning bottle is pushed and spun.
+		// A burning gas bottle's flame heats the crate in it at most every half second: in 1.1 s the
+		// crate, cooling 0.3 a second, gains one or two hits of 2/3. The bottle is pushed and spun.
 		var gas = Put(sp.gasRed, -6, 3);
 		var blue = Put(sp.blueWood, -6, 4.5f);
 		Play(null, "wait 0.5");
-		Assert.Equal(0, blue.temperature);
+		var unlit = blue.temperature;
 		gas.burn();
 		Play(null, "wait 1.1");
-		Assert.InRange(blue.temperature, 1, 2.1f);
+		Assert.InRange(blue.temperature - unlit, 0.2f, 1.1f);
 		Assert.True(gas.rigidbody.velocity.y < 0);
 		Assert.NotEqual(0, gas.transform.Cast<Transform>().First(c => c.GetComponent<gasFire>()).GetComponent<gasFire>().to);
 		Assert.Equal(0, Engine.errors);

@@ -96,6 +96,7 @@ public class MissionTests : TestWorld
 		var ice = Goal("iceBoxes", 2, "Freeze 6 boxes at the same time.");
 		Assert.False(After(ice, "checkIce", 5));
 		Assert.True(After(ice, "checkIce", 6));
+		Assert.True(waitFor.waitForOn && !iceBoxes.iceBoxesOn);
 		var same = Goal("sameTime", 4.5f, "Burn green & yellow & red boxes at the same time.");
 		Assert.False(After(same, "match", new Array("red", "green")));
 		Assert.True(After(same, "match", new Array("blue", "red", "yellow", "green")));
