@@ -123,6 +123,7 @@ static class MainScene
 		bg.model = Look(Make.Obj("glowModel", glow));
 		bg.matB = Make.Mat("glowBlack");
 		iceShell = Make.Prefab("iceShell");
+		Make.Add<Collider>(iceShell); // the size of the crate it sits on; it cools the crates it touches
 		var ic = Make.Add<ice>(iceShell);
 		ic.model = Look(Make.Obj("iceModel", iceShell));
 		ic.temperature = -10; // warms 1 a second; the tint fades with temperature / start

@@ -55,6 +55,20 @@ public static class Host
 				Input.fire1Down = Input.fire1Up = true;
 				Frame();
 				break;
+			case "drag":
+				MoveMouse(F(1), F(2));
+				Input.fire1Down = Input.fire1Held = true;
+				Frame();
+				int steps = Math.Max(1, (int)Math.Round(F(5) / Engine.FrameTime));
+				for (int i = 1; i <= steps; i++)
+				{
+					MoveMouse(F(1) + (F(3) - F(1)) * i / steps, F(2) + (F(4) - F(2)) * i / steps);
+					Frame();
+				}
+				Input.fire1Held = false;
+				Input.fire1Up = true;
+				Frame();
+				break;
 			case "key":
 				foreach (var k in w.Skip(1))
 				{

@@ -130,19 +130,16 @@ public class EffectTests : InGame
 		var r = shell.temperature / shell.initialTemperature;
 		Assert.Equal(r, Tint(shell.model).a, 3);
 		Assert.Equal(r * 20, shell.ash.minEmission, 3);
-		// An ice block cools the crate it touches (white heat) and sends its cold as [heat, colour].
-		var block = Spawn(crate.iceObject, Vector3.zero);
-		block.AddComponent(typeof(Collider));
-		new GameObject("burningPoint").transform.parent = block.transform;
-		block.transform.position = crate.transform.position + new Vector3(-1, 0, 0);
+		// The shell cools a crate that touches it (white heat) but not its own crate.
+		var blue = Put(sp.blueWood, 7, -6);
 		Play(null, "wait 0.5");
-		Assert.True(crate.temperature < 0);
-		block.SendMessage("emitHeat");
-		Assert.Equal(new[] { "white", "black" }, crate.colors.Cast<UnityScript.Lang.Array>().Select(a => (string)a[0]).ToArray());
+		Assert.True(blue.temperature < 0);
+		Assert.Equal(new[] { "white" }, blue.colors.Cast<UnityScript.Lang.Array>().Select(a => (string)a[0]).ToArray());
+		Assert.Equal(0, frozen.colors.Count);
 		// A burning gas bottle's flame heats the crate in it at most every half second: in 1.1 s the
 		// crate, cooling 0.3 a second, gains one or two hits of 2/3. The bottle is pushed and spun.
 		var gas = Put(sp.gasRed, -6, 3);
-		var blue = Put(sp.blueWood, -6, 4.5f);
+		blue = Put(sp.blueWood, -6, 4.5f);
 		Play(null, "wait 0.5");
 		var unlit = blue.temperature;
 		gas.burn();

@@ -34,7 +34,7 @@ public class ItemTests : InGame
 		// Special drops, from phase 2 on (or a best score above 100).
 		Play(null, "key Space\nwait 0.5");
 		sp.phase = 2;
-		var drops = Enumerable.Range(0, 200).Select(i => sp.getBurnable().name).ToList();
+		var drops = Enumerable.Range(0, 1000).Select(i => sp.getBurnable().name).ToList();
 		foreach (var n in new[] { "oxygenBox", "gasRed", "gasGreen", "gasBlue", "dynamiteRed", "dynamiteGreen", "dynamiteBlue" })
 			Assert.Equal(on, drops.Contains(n));
 		// Ten oxygen boxes widen the oxygen sum.

@@ -25,6 +25,8 @@ public class StoreTests : TestWorld
 		Assert.False(superBouncy.on);
 		Assert.Contains("label \"Deactivate\" ", Play(null, "click 800 326\nwait 1"));
 		Assert.Contains("label \"Bouncy Boxes\" (137,56", Play(null, "click 275 575\nwait 1"));
+		// A drag of 200 pixels up scrolls two rows (80 pixels a row at scale 1, here 1.25).
+		Assert.Contains("label \"Heat Visualizer\" (137,156", Play(null, "drag 200 400 200 200 1\nwait 1"));
 		look = Play(null, "scroll -10\nwait 4\nclick 250 475\nwait 2");
 		Assert.Contains("label \"Fireworks\" (596,139", look);
 		Assert.DoesNotContain("texture buy ", look);
