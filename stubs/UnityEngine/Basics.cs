@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine (no Unity needed): small enums (KeyCode, SendMessageOptions, ScaleMode,
 // RigidbodyConstraints) and the static services Debug, Screen, Input and PlayerPrefs.
 // Input is fed by the host through public static fields; Screen is a fixed 800x600; Debug writes to stderr;
-// PlayerPrefs is kept in a JSON file. Leaves out: most key codes, touches/joysticks/accelerometer, input
-// managers, Debug.DrawLine/Break/asserts, screen resolutions, and every member not used by the game.
+// PlayerPrefs is kept in a JSON file. Leaves out: every key code but the seven the scripts read, the
+// constraints no script sets, touches (touchCount is always 0), joysticks, accelerometer, input managers,
+// Debug.DrawLine/Break/asserts, screen resolutions, and every member not used by the game.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,25 +12,14 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        RightShift = 303, LeftShift = 304
-    }
+    public enum KeyCode { C = 1, D, E, P, LeftShift, Return, Space }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { StretchToFill, ScaleToFit }
 
     [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
+    public enum RigidbodyConstraints { None = 0, FreezePositionY = 1, FreezePositionZ = 2, FreezeRotationX = 4, FreezeRotationY = 8 }
 
     public static class Debug
     {
@@ -57,7 +47,6 @@ namespace UnityEngine
         public static bool fire1Down, fire1Held, fire1Up;
         public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
         public static Dictionary<string, float> axes = new Dictionary<string, float>();
-        public static int touches;
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
@@ -69,7 +58,7 @@ namespace UnityEngine
         public static Vector3 mousePosition => mouse;
         public static bool anyKey => keysHeld.Count > 0 || keysDown.Count > 0 || fire1Held || fire1Down;
         public static bool anyKeyDown => keysDown.Count > 0 || fire1Down;
-        public static int touchCount => touches;
+        public static int touchCount => 0;
 
         /// <summary>Host helper: forget this frame's keys/axes and edge-triggered fire1 state (fire1Held stays).</summary>
         public static void ClearFrame()

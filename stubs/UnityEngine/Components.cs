@@ -231,12 +231,10 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public struct ContactPoint
 	{
-		public Collider thisCollider { get; internal set; }
 		public Collider otherCollider { get; internal set; }
 	}
 
@@ -281,7 +279,7 @@ namespace UnityEngine
 				if (!miss && enter <= distance && enter < best)
 				{
 					best = enter;
-					hitInfo = new RaycastHit { collider = c, distance = enter };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return best < float.PositiveInfinity;
@@ -332,8 +330,8 @@ namespace UnityEngine
 					var m = enter ? "OnCollisionEnter" : "OnCollisionStay";
 					var va = a.body ? a.body.velocity : Vector3.zero;
 					var vb = b.body ? b.body.velocity : Vector3.zero;
-					a.gameObject.SendMessage(m, new Collision { relativeVelocity = vb - va, contacts = new[] { new ContactPoint { thisCollider = a, otherCollider = b } } }, SendMessageOptions.DontRequireReceiver);
-					b.gameObject.SendMessage(m, new Collision { relativeVelocity = va - vb, contacts = new[] { new ContactPoint { thisCollider = b, otherCollider = a } } }, SendMessageOptions.DontRequireReceiver);
+					a.gameObject.SendMessage(m, new Collision { relativeVelocity = vb - va, contacts = new[] { new ContactPoint { otherCollider = b } } }, SendMessageOptions.DontRequireReceiver);
+					b.gameObject.SendMessage(m, new Collision { relativeVelocity = va - vb, contacts = new[] { new ContactPoint { otherCollider = a } } }, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}

@@ -73,7 +73,7 @@ namespace UnityEngine
 		/// <summary>Loads a scene now, as the end of a frame does with a pending Application.LoadLevel.</summary>
 		public static void LoadScene(string name)
 		{
-			if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("Level '" + name + "' couldn't be loaded"); return; }
+			if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("LoadScene: no scene named " + name); return; }
 			foreach (var go in objects.ToList())
 				if (go.transform.parent == null && !go.keep && !go.asset && !go.destroyed) Kill(go);
 			Compact();
@@ -223,7 +223,7 @@ namespace UnityEngine
 		{
 			if (!obj) return;
 			var go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null && go.asset) { LogError("Destroying assets is not permitted: " + obj.name); return; }
+			if (go != null && go.asset) { LogError("Destroy: " + obj.name + " is an asset"); return; }
 			destroys.Add((obj, t <= 0 ? float.NegativeInfinity : Time.time + t));
 		}
 
@@ -299,7 +299,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Remove(i) || !Live(i.target)) continue;
 				var m = Method(i.target.GetType(), i.method);
-				if (m == null) { LogError("Trying to Invoke method: " + i.target.GetType().Name + "." + i.method + " couldn't be called."); continue; }
+				if (m == null) { LogError("Invoke: no method " + i.target.GetType().Name + "." + i.method); continue; }
 				var r = Invoke(i.target, m, null);
 				if (r is IEnumerator e) StartCoroutine(i.target, e);
 			}
@@ -317,7 +317,7 @@ namespace UnityEngine
 				foreach (var c in target.components.ToList())
 					if (c is MonoBehaviour mb && mb && Deliver(mb, name, value, hasValue)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
-				LogError("SendMessage " + name + " has no receiver! (" + go.name + ")");
+				LogError("SendMessage: nothing on " + go.name + " takes " + name);
 		}
 
 		static void Collect(GameObject go, List<GameObject> into)
@@ -362,7 +362,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
-			if (!original) { LogError("The Object you want to instantiate is null."); return null; }
+			if (!original) { LogError("Instantiate: the original is null"); return null; }
 			var go = original as GameObject ?? (original as Component)?.gameObject;
 			if (go == null) return original.CloneAsset();
 			var map = new Dictionary<Object, Object>();

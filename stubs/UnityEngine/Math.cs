@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (no Unity needed): the math value types Vector2, Vector3, Quaternion,
-// Color, Rect, Mathf and UnityEngine.Random, written from their documented behaviour.
+// Color, Rect, Mathf and UnityEngine.Random, written from how the game's scripts call them.
 // Leaves out: Vector4, Matrix4x4, Bounds, Ray, Plane, most static helpers (Lerp/Slerp/Angle/Cross,
 // LookRotation, AngleAxis, ...), swizzles, indexers, HSV/Color32 and every member not used by the game.
 using System;
@@ -152,13 +152,6 @@ namespace UnityEngine
         public static Color white => new Color(1f, 1f, 1f);
         public static Color operator +(Color p, Color q) => new Color(p.r + q.r, p.g + q.g, p.b + q.b, p.a + q.a);
         public static Color operator *(Color p, float d) => new Color(p.r * d, p.g * d, p.b * d, p.a * d);
-        // Compared like a 4-vector with a tiny tolerance (same rule as Vector3 ==).
-        public static bool operator ==(Color p, Color q)
-        {
-            float dr = p.r - q.r, dg = p.g - q.g, db = p.b - q.b, da = p.a - q.a;
-            return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-        }
-        public static bool operator !=(Color p, Color q) => !(p == q);
         public override bool Equals(object o) => o is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
@@ -166,20 +159,16 @@ namespace UnityEngine
 
     public struct Rect
     {
-        float m_x, m_y, m_w, m_h;
-        public Rect(float x, float y, float width, float height) { m_x = x; m_y = y; m_w = width; m_h = height; }
-        public float x { get => m_x; set => m_x = value; }
-        public float y { get => m_y; set => m_y = value; }
-        public float width { get => m_w; set => m_w = value; }
-        public float height { get => m_h; set => m_h = value; }
-        public float xMin => m_x;
-        public float yMin => m_y;
-        public float xMax => m_x + m_w;
-        public float yMax => m_y + m_h;
-        public Vector2 center => new Vector2(m_x + m_w / 2f, m_y + m_h / 2f);
+        public float x, y, width, height;
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float xMin => x;
+        public float yMin => y;
+        public float xMax => x + width;
+        public float yMax => y + height;
+        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_w, m_h);
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##},{1:0.##} {2:0.##}x{3:0.##})", x, y, width, height);
     }
 
     public struct Mathf

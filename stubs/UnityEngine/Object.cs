@@ -107,7 +107,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName)
 		{
 			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			if (m == null) { Debug.LogError("StartCoroutine: no method " + methodName); return null; }
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
 
@@ -119,8 +119,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true, asset, keep;
 		readonly Transform ownTransform;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
