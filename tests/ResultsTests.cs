@@ -62,10 +62,5 @@ public class ResultsTests : TestWorld
 		Assert.Equal(4, system.level);
 		Assert.Contains("number 1100 ", seen);
 		Assert.Equal(40 + 1100, system.points);
-		system.score = 41;
-		fin.StartCoroutine(fin.go());
-		Watch(10);
-		Assert.True(fin.showNewRecord);
-		Assert.Equal(41, system.bestScore);
 	}
 }

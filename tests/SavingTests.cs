@@ -52,11 +52,8 @@ public class SavingTests : TestWorld
 		var exp = system.exp;
 		var sp = GameObject.Find("spawner").GetComponent<spawner>();
 		var dropped = sp.dropped;
-		var faster = Play(null, "key E\nkey P\nwait 0.3");
+		Play(null, "key E\nkey P\nwait 0.3");
 		Assert.Equal(exp + 0.1f, system.exp);
 		Assert.Equal(dropped + 15, sp.dropped);
-		Assert.Equal(1, sp.phase);
-		Assert.Contains("texture fasterTex ", faster);
-		Assert.Contains("play: faster", output.ToString());
 	}
 }

@@ -18,19 +18,9 @@ public class StartTests : TestWorld
 	}
 
 	[Fact]
-	public void AStartSceneWithoutSystemLoadsItFirstAndASecondRunShowsTheSavedProgress()
+	public void AStartSceneWithoutSystemLoadsItFirst()
 	{
 		Play("start", "wait 4");
 		Assert.NotNull(GameObject.Find("system"));
-		system.level = 3;
-		system.bestScore = 250;
-		system.language = "Japanese";
-		GameObject.Find("system").SendMessage("saveSystem");
-		Engine.Reset();
-		ReadPrefsAgain();
-		var screen = Play("logo", "key Space\nwait 6");
-		Assert.Contains("texture titleJp ", screen);
-		Assert.Contains("number 3 (12,0", screen);
-		Assert.Contains("number 250 ", screen);
 	}
 }

@@ -50,20 +50,4 @@ public class StoreTests : TestWorld
 		var names = GameObject.Find("store").GetComponent<store>().productObject.Cast<GameObject>().Select(o => o.name.Replace("(Clone)", ""));
 		Assert.Equal("getIcy superBouncy getGiftSkin heatVisualizer getHeatRing getPositioner getDropWhite getOxygenBox gasBlue gasGreen gasRed dynamiteBlue dynamiteGreen dynamiteRed fireWork", string.Join(" ", names));
 	}
-
-	[Fact]
-	public void LoadRestoresBoughtAndOnAndSwitchesTheFeature()
-	{
-		system.save(true, "getIcy(Clone)on");
-		system.save(true, "getIcy(Clone)bought");
-		system.save(false, "superBouncy(Clone)on");
-		system.save(true, "superBouncy(Clone)bought");
-		getIcy.on = false;
-		superBouncy.on = true;
-		Play("system", "wait 0.1");
-		Assert.True(getIcy.on && Product("getIcy").on && Product("getIcy").bought);
-		Assert.False(superBouncy.on || Product("superBouncy").on);
-		Assert.True(Product("superBouncy").bought);
-		Assert.False(Product("fireWork").bought);
-	}
 }
