@@ -135,7 +135,7 @@ public class EffectTests : InGame
 		Play(null, "wait 0.5");
 		Assert.True(blue.temperature < 0);
 		Assert.Equal(new[] { "white" }, blue.colors.Cast<UnityScript.Lang.Array>().Select(a => (string)a[0]).ToArray());
-		Assert.Equal(0, frozen.colors.Count);
+		Assert.Empty(frozen.colors);
 		// A burning gas bottle's flame heats the crate in it at most every half second: in 1.1 s the
 		// crate, cooling 0.3 a second, gains one or two hits of 2/3. The bottle is pushed and spun.
 		var gas = Put(sp.gasRed, -6, 3);
