@@ -14,14 +14,8 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0f, 0f);
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2(x / m, y / m) : zero; } }
-        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-        {
-            Vector2 d = target - current; float m = d.magnitude;
-            if (m <= maxDistanceDelta || m == 0f) return target;
-            return current + d * (maxDistanceDelta / m);
-        }
+        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) => Vector3.MoveTowards(current, target, maxDistanceDelta);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static bool operator ==(Vector2 a, Vector2 b) { float dx = a.x - b.x, dy = a.y - b.y; return dx * dx + dy * dy < 1e-10f; }
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -147,7 +141,7 @@ namespace UnityEngine
         public static Color blue => new Color(0f, 0f, 1f);
         public static Color cyan => new Color(0f, 1f, 1f);
         public static Color magenta => new Color(1f, 0f, 1f);
-        public static Color yellow => new Color(1f, 0.92f, 0.016f);
+        public static Color yellow => new Color(1f, 1f, 0f);
         public static Color black => new Color(0f, 0f, 0f);
         public static Color white => new Color(1f, 1f, 1f);
         public static Color operator +(Color p, Color q) => new Color(p.r + q.r, p.g + q.g, p.b + q.b, p.a + q.a);
@@ -166,7 +160,6 @@ namespace UnityEngine
         public float yMax => y + height;
         public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        public bool Contains(Vector3 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##},{1:0.##} {2:0.##}x{3:0.##})", x, y, width, height);
     }
 
