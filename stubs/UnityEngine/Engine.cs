@@ -190,7 +190,7 @@ namespace UnityEngine
 				if (mb.started && Live(mb)) Call(mb, method);
 		}
 
-		static MethodInfo Method(Type t, string name)
+		internal static MethodInfo Method(Type t, string name)
 		{
 			if (!methodCache.TryGetValue((t, name), out var m))
 				methodCache[(t, name)] = m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);

@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -106,7 +105,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			var m = Engine.Method(GetType(), methodName);
 			if (m == null) { Debug.LogError("StartCoroutine: no method " + methodName); return null; }
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
