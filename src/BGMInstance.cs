@@ -5,6 +5,7 @@ using UnityEngine;
 public class BGMInstance : MonoBehaviour
 {
     public bool inProcess;
+    public bool fadingOut;
     public float originalVolume;
 
     public BGMInstance()
@@ -19,8 +20,8 @@ public class BGMInstance : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one fade runs at a time; a second fade or setVolume started while inProcess is true
-    /// returns at once and is dropped.
+    /// Only one fade runs at a time; a fadeIn or setVolume started while inProcess is true returns
+    /// at once and is dropped, while a fadeOut waits for the running one to end.
     /// </summary>
     public virtual IEnumerator fadeIn()
     {
@@ -42,9 +43,10 @@ public class BGMInstance : MonoBehaviour
 
     public virtual IEnumerator fadeOut()
     {
-        if (inProcess)
-            yield break;
+        while (inProcess)
+            yield return null;
         inProcess = true;
+        fadingOut = true;
         while (audio.volume > 0)
         {
             // Falls twice as fast as fadeIn, so 0.6 takes about 0.3 seconds.
@@ -75,7 +77,8 @@ public class BGMInstance : MonoBehaviour
 
     public virtual void Update()
     {
-        if (system.BGMVolume != audio.volume * originalVolume)
+        // Leaves the volume to a fade-out, which would never reach zero otherwise.
+        if (!fadingOut && system.BGMVolume != audio.volume * originalVolume)
             audio.volume = Mathf.MoveTowards(audio.volume * originalVolume, system.BGMVolume, Time.deltaTime * 2);
     }
 }

@@ -21,7 +21,7 @@ public class SoundSource : UnityEngine.MonoBehaviour
 		// scaling.
 		this.originalPitch = this.audio.pitch;
 		this.audio.Play();
-		UnityEngine.Object.Destroy(this.gameObject, this.audio.clip.length);
+		UnityEngine.Object.Destroy(this.gameObject, this.audio.clip.length / this.audio.pitch);
 	}
 
 	public virtual void randomise()

@@ -352,10 +352,10 @@ public class burnable : MonoBehaviour {
 		emitHeat();
 		
 		GameObject f = null;
-		if(!fire){
-			f = (GameObject)Instantiate(system.iceFire,transform.position+Vector3.forward*0.5f,Quaternion.identity);
-			f.transform.parent = transform;
-		}
+		// An emitter still set gives way to the ice fire, as burn replaces one with its own.
+		if(fire) Destroy(fire);
+		f = (GameObject)Instantiate(system.iceFire,transform.position+Vector3.forward*0.5f,Quaternion.identity);
+		f.transform.parent = transform;
 		
 		if(getHeatRing.on){
 			ringObject = (GameObject)Instantiate(ring,transform.position+Vector3.forward*1.3f,Quaternion.identity);

@@ -31,9 +31,9 @@ public class coin : MonoBehaviour
         GUI.depth = -2;
         GUI.BeginGroup(new Rect(pos.x - x * 0.5f, pos.y - x * 0.5f, x, x));
         // The texture is a vertical strip of 15 frames, each x tall. Repeat at 30 frames per
-        // second plus the random phase, then Ceil, picks frame 1 to 15. Shifting the strip up by
+        // second plus the random phase, rounded down, picks frame 0 to 14. Shifting the strip up by
         // that many frames shows one frame inside the x-by-x group.
-        GUI.DrawTexture(new Rect(0, x * Mathf.Ceil(Mathf.Repeat(Time.time * 30f + random, 15f)) * -1, x, x * 15), coinTex);
+        GUI.DrawTexture(new Rect(0, x * Mathf.FloorToInt(Mathf.Repeat(Time.time * 30f + random, 15f)) * -1, x, x * 15), coinTex);
         GUI.EndGroup();
     }
 

@@ -168,6 +168,7 @@ public class finish : MonoBehaviour
 				GameObject newM = (GameObject) Instantiate(showMission);			
 				newM.SendMessage("setUp", m2.getInfo());
 				newM.SendMessage("setY", i);
+				displayedMissions[i] = new Array(newM);
 				yield return new WaitForSeconds(1);
 				
 				// Waits for the experience bar animation to fill before levelling up; leftover

@@ -53,8 +53,9 @@ public class gasFire : MonoBehaviour {
 	
 	public void OnTriggerStay(Collider c)
 	{
-		// Heats only bodies not yet burning, and only when the cooldown has run out.
-		if(wait <= 0 && c.gameObject.GetComponent(typeof(burnable)) && !((burnable) c.gameObject.GetComponent(typeof(burnable))).burning)
+		// Heats only while the bottle burns, only bodies not yet burning, and only when the cooldown
+		// has run out.
+		if(b.burning && wait <= 0 && c.gameObject.GetComponent(typeof(burnable)) && !((burnable) c.gameObject.GetComponent(typeof(burnable))).burning)
 		{
 			((burnable) c.gameObject.GetComponent(typeof(burnable))).addHeat(50, b.fireColor);
 			emitted = true;

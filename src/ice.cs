@@ -83,6 +83,11 @@ public class ice : MonoBehaviour {
 		// Ice warms by one degree per second; with a negative start, the ratio falls from 1
 		// towards 0 as it nears melting.
 		temperature += Time.deltaTime * 1;
+		// Melts at zero, as addHeat does, before the ratio below turns negative.
+		if(temperature>0){
+			die();
+			return;
+		}
 		
 		float r;
 		r = temperature / initialTemperature;
@@ -97,7 +102,7 @@ public class ice : MonoBehaviour {
 		Collider[] targets = new Collider[0];
 		
 		Transform bp;
-		bp = (Transform)burningPoints[Random.Range(0,burningPoints.length-1)];
+		bp = (Transform)burningPoints[Random.Range(0,burningPoints.length)];
 		
 		targets = Physics.OverlapSphere(bp.position,3);
 		

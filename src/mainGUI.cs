@@ -355,11 +355,10 @@ public class mainGUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// guideNum is not clamped, and scrolling past either end pushes it out of range; only the
-	/// lookup index is clamped, so scrolling back takes extra steps.
+	/// guideNum is clamped to the pages, so scrolling past either end stays on the end page.
 	/// </summary>
 	public void changeGuideNum(int i){
-		guideNum += i;
+		guideNum = Mathf.Clamp(guideNum+i,0,guides.length-1);
 		Array a = new Array();
 		a = guides[Mathf.Clamp(guideNum,0,guides.length-1)] as Array;
 		

@@ -176,7 +176,6 @@ bool pass=false;
 
 // Ties go to the later child, since equal counts also pass.
 if(((yoo.GetComponent(typeof(mission)) as mission).repeatable||count<1)&&count<=countOfLowestCurrent){
-countOfLowestCurrent=count;
 pass=true;
 }
 
@@ -191,8 +190,10 @@ if((currentMissions[i].GetComponent(typeof(mission)) as mission).id==(yoo.GetCom
 }
 
 //if not currently listed as current mission
-if(pass)
+if(pass){
+countOfLowestCurrent=count;
 lowestCurrentMission=yoo.gameObject;
+}
 }
 
 // If nothing qualifies, lowestCurrentMission is still null here.

@@ -27,7 +27,7 @@ public class parts : MonoBehaviour {
 	public void move (Vector3 dir) {
 		CancelInvoke("move");
 		
-		// Reuses a result cached by an earlier moveCheck call; move() clears the cache at its end.
+		// Checks its own cell at each move; moveChecked marks that check until move() ends.
 		if(!moveChecked) {
 			if(moveCheck(dir))
 				movable = true;
@@ -87,9 +87,8 @@ public class parts : MonoBehaviour {
 	}
 	
 	public bool moveCheck (Vector3 dir) {
-		// Sets moveChecked and movable as a side effect, so move() on this part reuses the result
-		// instead of checking again.
-		moveChecked = true;
+		// Keeps the result in movable but leaves moveChecked alone, so a check made by a linked part
+		// is never reused by a later move of this part.
 		return movable = registration.checkPlace(transform.position + dir.normalized)?true:false;
 	}
 	

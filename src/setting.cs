@@ -256,6 +256,8 @@ public class setting : MonoBehaviour {
 	
 	public void displaySetting () {
 		showSetting = true;
+		// The delete-all question is asked anew each time the page opens.
+		deleteAllConfirm = false;
 		setUp();
 		dx = 0;
 		y = 0;

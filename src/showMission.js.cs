@@ -70,7 +70,7 @@ system.text(system.scaleRect(40,5,272,38),description);
 GUI.DrawTexture(system.scaleRect(12,12,24,24),icon);
 
 // Saves where the row's centre lands on screen so emitParticle can burst there.
-GUIPos=GUIUtility.GUIToScreenPoint(system.scaleRect(0,0,400,48).center);
+GUIPos=GUIUtility.GUIToScreenPoint(system.scaleRect(0,0,320,48).center);
 
 if(completed)
 GUI.DrawTexture(system.scaleRect(0,0,48,48),completedTex);

@@ -1095,7 +1095,7 @@ public class spawner : MonoBehaviour
                     // Each special kind keeps its own weight, which grows by 0.1 per miss: 0.1,
                     // 0.2, 0.3 and so on. Earlier kinds in this chain take priority, because done
                     // blocks every later assignment.
-                    if (getWait("oxygenBox") && !done)
+                    if (!done && getWait("oxygenBox"))
                     {
                         target = (GameObject)oxygenBox;
                         done = true;
@@ -1107,7 +1107,7 @@ public class spawner : MonoBehaviour
                 }
                 if (getDynamite.red)
                 {
-                    if (getWait("dynamiteRed") && !done)
+                    if (!done && getWait("dynamiteRed"))
                     {
                         target = (GameObject)dynamiteRed;
                         done = true;
@@ -1119,7 +1119,7 @@ public class spawner : MonoBehaviour
                 }
                 if (getDynamite.green)
                 {
-                    if (getWait("dynamiteGreen") && !done)
+                    if (!done && getWait("dynamiteGreen"))
                     {
                         target = (GameObject)dynamiteGreen;
                         done = true;
@@ -1131,7 +1131,7 @@ public class spawner : MonoBehaviour
                 }
                 if (getDynamite.blue)
                 {
-                    if (getWait("dynamiteBlue") && !done)
+                    if (!done && getWait("dynamiteBlue"))
                     {
                         target = dynamiteBlue;
                         done = true;
@@ -1143,7 +1143,7 @@ public class spawner : MonoBehaviour
                 }
                 if (getGas.red)
                 {
-                    if (getWait("gasRed") && !done)
+                    if (!done && getWait("gasRed"))
                     {
                         target = (GameObject)gasRed;
                         done = true;
@@ -1155,7 +1155,7 @@ public class spawner : MonoBehaviour
                 }
                 if (getGas.green)
                 {
-                    if (getWait("gasGreen") && !done)
+                    if (!done && getWait("gasGreen"))
                     {
                         target = (GameObject)gasGreen;
                         done = true;
@@ -1167,7 +1167,7 @@ public class spawner : MonoBehaviour
                 }
                 if (getGas.blue)
                 {
-                    if (getWait("gasBlue") && !done)
+                    if (!done && getWait("gasBlue"))
                     {
                         target = (GameObject)gasBlue;
                         done = true;
@@ -1177,7 +1177,7 @@ public class spawner : MonoBehaviour
                         addWait("gasBlue", (float)0.1);
                     }
                 }
-                if (getWait("goldBox") && !done)
+                if (!done && getWait("goldBox"))
                 {
                     target = (GameObject)goldBox;
                     done = true;
@@ -1186,7 +1186,7 @@ public class spawner : MonoBehaviour
                 {
                     addWait("goldBox", (float)0.1);
                 }
-                if (getWait("randomChoice()") && !done)
+                if (!done && getWait("randomChoice()"))
                 {
                     target = randomChoice();
                     done = true;
@@ -1195,7 +1195,7 @@ public class spawner : MonoBehaviour
                 {
                     addWait("randomChoice()", 0.1f);
                 }
-                if (getWait("concrete") && !done)
+                if (!done && getWait("concrete"))
                 {
                     target = (GameObject)concrete;
                     done = true;

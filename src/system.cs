@@ -438,6 +438,9 @@ public class system : MonoBehaviour{
 				var n = new Array();
 				n = ee[0] as Array;
 				Color c;
+				// Each entry starts from full alpha, so no fade carries over from the hider or
+				// the entry before.
+				c = GUI.color; c.a = 1; GUI.color = c;
 				// Entries past notificationLimit fade out. With a limit of 3, index 4 is fully
 				// transparent.
 				if(i > notificationLimit){

@@ -142,11 +142,16 @@ public class EffectTests : InGame
 		blue = Put(sp.blueWood, -6, 4.5f);
 		Play(null, "wait 0.5");
 		var unlit = blue.temperature;
+		Assert.Equal(0, unlit); // the unlit bottle's hidden flame gives no heat
 		gas.burn();
 		Play(null, "wait 1.1");
 		Assert.InRange(blue.temperature - unlit, 0.2f, 1.1f);
 		Assert.True(gas.rigidbody.velocity.y < 0);
 		Assert.NotEqual(0, gas.transform.Cast<Transform>().First(c => c.GetComponent<gasFire>()).GetComponent<gasFire>().to);
+		// Warmed past zero, the ice on the still frozen crate melts away.
+		Play(null, "wait 8");
+		Assert.True(frozen.frozen);
+		Assert.False(shell);
 		Assert.Equal(0, Engine.errors);
 	}
 

@@ -50,9 +50,15 @@ public class GridTests : TestWorld
 		Play(null, "wait 0.2");
 		box.moveAll(new Vector3(1, 0, 0));
 		Assert.Equal("1,0 2,-1", At(a, b)); // b's cell is taken: neither moves
+		wall.transform.position = new Vector3(2, 0, 0);
+		reg.register(wall);
+		Play(null, "wait 0.2");
+		box.moveAll(new Vector3(1, 0, 0));
+		Assert.Equal("1,0 2,-1", At(a, b)); // a's cell is taken: neither moves
 		Object.Destroy(wall);
 		Play(null, "wait 0.2");
 		box.moveAll(new Vector3(1, 0, 0));
+		Assert.Equal("2,0 3,-1", At(a, b)); // free again: b's check of a isn't kept for a's next move
 		Play(null, "wait 0.2");
 		box.moveAll(new Vector3(1, 0, 0));
 		Assert.Equal("3,0 4,-1", At(a, b));

@@ -31,6 +31,7 @@ public class ItemTests : InGame
 		Assert.Equal(on, held.model.renderer.material.name == "giftSkin");
 		Assert.Equal(on ? "whiteRing" : null, held.ringObject?.renderer.material.name);
 		Assert.Equal(on ? "iceRing" : null, ice.ringObject?.renderer.material.name);
+		Object.Destroy(ice.gameObject); // else its shell melts into a blast of its own before the starter's
 		// Special drops, from phase 2 on (or a best score above 100).
 		Play(null, "key Space\nwait 0.5");
 		sp.phase = 2;

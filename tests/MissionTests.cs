@@ -123,5 +123,10 @@ public class MissionTests : TestWorld
 		Assert.False(Mission("waitFor").active);
 		Mission("haveGolds").GetComponent<mission>().count = 0;
 		Assert.Equal("chainInGame", missions.swtichMission(1).GetComponent<mission>().id);
+		// A current mission with a lower count, listed first, doesn't lower the bar for the free ones.
+		foreach (Transform t in GameObject.Find("missions").transform) t.GetComponent<mission>().count = 5;
+		Mission("burnColor1").GetComponent<mission>().count = 0; // in slot 2
+		Mission("numOfBoxes").GetComponent<mission>().count = 1;
+		Assert.Equal("numOfBoxes", missions.swtichMission(0).GetComponent<mission>().id);
 	}
 }

@@ -13,8 +13,12 @@ public class SoundTests : TestWorld
 	public void MusicFadesInPerSceneIsLoweredAtTheFinishAndEachSoundEndsWithItsClip()
 	{
 		Play("start", "wait 2.5");
-		Assert.Equal("rev", Music.clip.name);
-		Play(null, "click 112 512\nwait 2.2\nclick 629 78\nwait 0.5\nclick 400 413");
+		var rev = Music;
+		Assert.Equal("rev", rev.clip.name);
+		// Stopped for the load, it fades out and removes itself before the load's wipe.
+		Play(null, "click 112 512\nwait 0.6");
+		Assert.False(rev);
+		Play(null, "wait 1.6\nclick 629 78\nwait 0.5\nclick 400 413");
 		var burn = Music; // the start screen's music is gone
 		Assert.Equal("burn", burn.clip.name);
 		Assert.InRange(burn.volume, 0.01f, 0.1f); // fading in
@@ -30,6 +34,16 @@ public class SoundTests : TestWorld
 		Assert.Contains("play: finish", output.ToString());
 		Assert.Equal(0.2f * 0.6f, burn.GetComponent<BGMInstance>().originalVolume, 4);
 		Assert.True(burn.volume < 0.2f);
+	}
+
+	[Fact]
+	public void MusicStoppedWhileItFadesInFadesOutOnceTheFadeInEnds()
+	{
+		// Pause and home at once after the start: the fade-out waits for the fade-in, then runs.
+		Play("start", "wait 2.5\nclick 112 512\nwait 2.2\nclick 629 78\nwait 0.5\nclick 400 413\nclick 744 56\nwait 0.1");
+		var burn = Music;
+		Play(null, "click 744 537\nwait 0.8");
+		Assert.False(burn);
 	}
 
 	[Fact]
