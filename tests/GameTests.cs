@@ -21,8 +21,6 @@ public class GameTests : TestWorld
 	burnable Held => sp.droppable ? sp.droppable.GetComponent<burnable>() : null;
 	burnable[] Crates => sp.burnables.Cast<Transform>().Select(t => t.GetComponent<burnable>()).ToArray();
 	static int Count(string text, string part) => text.Split('\n').Count(l => l.StartsWith(part));
-	/// <summary>The frame of each coin's 15-frame strip that shows through its group.</summary>
-	static int[] CoinFrames() => Engine.drawn.Where(d => d.text == "coinStrip").Select(d => Mathf.RoundToInt((d.origin.y - d.rect.y) / d.rect.width)).ToArray();
 	/// <summary>The newest notification's items.</summary>
 	static object[] Note => ((UnityScript.Lang.Array)((UnityScript.Lang.Array)GameObject.Find("system").GetComponent<system>().notification[0])[0]).Cast<object>().ToArray();
 
@@ -60,13 +58,6 @@ public class GameTests : TestWorld
 		{
 			look = Play(null, "wait 0.5");
 			popUp |= look.Contains("texture plus");
-			if (!coins && look.Contains("texture coinStrip "))
-			{
-				// Frame by frame a spinning coin shows frames 0 to 14 of its strip, never one past it.
-				var frames = Enumerable.Range(0, 15).SelectMany(f => { Play(null, "wait 0.03"); return CoinFrames(); }).ToArray();
-				Assert.Contains(0, frames);
-				Assert.All(frames, f => Assert.InRange(f, 0, 14));
-			}
 			coins |= look.Contains("texture coinStrip ");
 			shake |= Camera.main.transform.position != new Vector3(0, 0, -10);
 		}

@@ -55,12 +55,20 @@ public class ResultsTests : TestWorld
 		system.exp = 1;
 		missions.currentMissions[0].GetComponent<mission>().completed = true;
 		fin.StartCoroutine(fin.go());
-		var seen = Watch(25);
+		// Frame by frame, the wallet's coins spin through frames 0 to 14 of their strip, never one past.
+		var seen = new StringBuilder();
+		var frames = new System.Collections.Generic.HashSet<int>();
+		for (int f = 0; f < 750; f++)
+		{
+			seen.Append(Play(null, "wait 0.03"));
+			frames.UnionWith(Engine.drawn.Where(d => d.text == "coinStrip").Select(d => Mathf.RoundToInt((d.origin.y - d.rect.y) / d.rect.width)));
+		}
+		Assert.Equal(Enumerable.Range(0, 15), frames.OrderBy(f => f));
 		Assert.False(fin.showNewRecord);
 		Assert.Equal(40, system.bestScore);
 		// Level 4 pays round(2 * 3 + 5) * 100 = 1100, in 22 coins of 50.
 		Assert.Equal(4, system.level);
-		Assert.Contains("number 1100 ", seen);
+		Assert.Contains("number 1100 ", seen.ToString());
 		Assert.Equal(40 + 1100, system.points);
 	}
 }
