@@ -360,7 +360,7 @@ public class mainGUI : MonoBehaviour {
 	public void changeGuideNum(int i){
 		guideNum = Mathf.Clamp(guideNum+i,0,guides.length-1);
 		Array a = new Array();
-		a = guides[Mathf.Clamp(guideNum,0,guides.length-1)] as Array;
+		a = guides[guideNum] as Array;
 		
 		guideTexToShow = a[0] as Texture;
 		guideStringToShow = a[1] as string;
