@@ -1,4 +1,4 @@
-// J13 effects, J14 breakable crates, J15 ice, heat particles and gas flames, J17 the shaking wall,
+// Effects, breakable crates, ice, heat particles and gas flames, the shaking wall,
 // and the rules behind them.
 using System.Linq;
 using UnityEngine;

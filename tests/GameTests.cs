@@ -1,4 +1,4 @@
-// J7 (play a game), J8 (in-game controls) and the rules the play rests on, in the host's main scene.
+// Playing a game, the in-game controls and the rules the play rests on, in the host's main scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;

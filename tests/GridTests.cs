@@ -1,4 +1,4 @@
-// J16: a pack of two linked grid parts on the main scene's registration.
+// A pack of two linked grid parts on the main scene's registration.
 using UnityEngine;
 using Xunit;
 

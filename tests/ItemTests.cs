@@ -1,4 +1,4 @@
-// J11: the store items, bought in the store, change the game; deactivated, they leave it alone.
+// The store items, bought in the store, change the game; deactivated, they leave it alone.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J10: missions, their goals and the notifier.
+// Missions, their goals and the notifier.
 using System.Linq;
 using UnityEngine;
 using UnityScript.Lang;

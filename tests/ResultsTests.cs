@@ -1,4 +1,4 @@
-// J9: the results when a game ends (finish, showMission, showCoin, coin, flag, message).
+// The results when a game ends (finish, showMission, showCoin, coin, flag, message).
 using System.Linq;
 using System.Text;
 using UnityEngine;

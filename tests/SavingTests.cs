@@ -1,4 +1,4 @@
-// J12: saved progress over a restart of the host, and the developer keys.
+// Saved progress over a restart of the host, and the developer keys.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J18: music per scene, and a player of its own for each sound effect.
+// Music per scene, and a player of its own for each sound effect.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J2, J4, J5, J6 on the start screen, the two-step delete and the message queue.
+// The language switch, settings, credits and the video link on the start screen, the two-step delete and the message queue.
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityScript.Lang;

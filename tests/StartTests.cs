@@ -1,4 +1,4 @@
-// J1: the logo, any key, the system scene and the start screen.
+// The logo, any key, the system scene and the start screen.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J3: the store, its products and the rules they rest on (price order, product.load).
+// The store, its products and the rules they rest on (price order, product.load).
 using System.Linq;
 using UnityEngine;
 using Xunit;
