@@ -28,8 +28,7 @@ public class BurnColor : MonoBehaviour
             return;
         if (c == color)
         {
-            // checked throws on overflow instead of wrapping.
-            num = checked(num + 1);
+            num++;
             setDesc();
             if (num >= max)
             {
@@ -104,14 +103,14 @@ public class BurnColor : MonoBehaviour
                 description = "Destroy " + max + " " + color + " boxes in one game.";
             // The remaining count shows only once progress has started and before the goal is met.
             if (num > 0 && num < max)
-                description = description + " " + checked(max - num) + " left.";
+                description = description + " " + (max - num) + " left.";
         }
         else if (system.language == "Japanese")
         {
             // The colour name goes through system.translate for Japanese text.
             description = "１ゲーム中に" + system.translate(color) + "箱を" + max + "個破壊せよ";
             if (num > 0 && num < max)
-                description = description + " " + "あと" + checked(max - num) + "個";
+                description = description + " " + "あと" + (max - num) + "個";
         }
         // Any other language sends a null description.
         this.SendMessage("setDescription", description);

@@ -49,7 +49,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		// Each call clones the source prefab; the clone destroys itself after the clip length via
 		// SoundSource.go.
@@ -71,7 +71,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		UnityEngine.AudioSource audioSource = ((UnityEngine.AudioSource)UnityEngine.Object.Instantiate(SE.source, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity)).GetComponent<UnityEngine.AudioSource>();
 		audioSource.clip = audioClip;
@@ -96,7 +96,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		UnityEngine.AudioSource audioSource = ((UnityEngine.AudioSource)UnityEngine.Object.Instantiate(SE.source, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity)).GetComponent<UnityEngine.AudioSource>();
 		audioSource.clip = audioClip;
@@ -122,7 +122,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		UnityEngine.AudioSource audioSource = ((UnityEngine.AudioSource)UnityEngine.Object.Instantiate(SE.source, p, UnityEngine.Quaternion.identity)).GetComponent<UnityEngine.AudioSource>();
 		audioSource.clip = audioClip;
@@ -142,7 +142,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		UnityEngine.AudioSource audioSource = ((UnityEngine.AudioSource)UnityEngine.Object.Instantiate(SE.source, p, UnityEngine.Quaternion.identity)).GetComponent<UnityEngine.AudioSource>();
 		audioSource.clip = audioClip;
@@ -166,7 +166,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		UnityEngine.AudioSource audioSource = ((UnityEngine.AudioSource)UnityEngine.Object.Instantiate(SE.source, p, UnityEngine.Quaternion.identity)).GetComponent<UnityEngine.AudioSource>();
 		audioSource.clip = audioClip;
@@ -189,7 +189,7 @@ public class SE : UnityEngine.MonoBehaviour
 				audioClip = SE.audioClips[i];
 				break;
 			}
-			i = checked(i + 1);
+			i++;
 		}
 		UnityEngine.AudioSource audioSource = ((UnityEngine.AudioSource)UnityEngine.Object.Instantiate(SE.source, p, UnityEngine.Quaternion.identity)).GetComponent<UnityEngine.AudioSource>();
 		audioSource.clip = audioClip;
@@ -220,9 +220,9 @@ public class SE : UnityEngine.MonoBehaviour
 				{
 					((System.Collections.CollectionBase)SE.SEs).RemoveAt(i);
 					// Step back so the element shifted into slot i after RemoveAt is not skipped.
-					i = checked(i - 1);
+					i--;
 				}
-				i = checked(i + 1);
+				i++;
 			}
 			if (SE.SEs.length > 30)
 			{
