@@ -41,7 +41,7 @@ public class BurnColor : MonoBehaviour
     public virtual void setCount(float c)
     {
         // Level 1 with c 2 gives floor(2.6)+2 = 4; level 3 gives floor(6.6)+2 = 8.
-        max = (int)(Mathf.FloorToInt(c * ((float)level + 0.3f)) + 2);
+        max = Mathf.FloorToInt(c * ((float)level + 0.3f)) + 2;
         // Called before the colour is chosen, so this first text may show an old or empty colour;
         // the call at the end replaces it.
         setDesc();

@@ -190,7 +190,7 @@ public class finish : MonoBehaviour
 					((showCoin) dC.GetComponent(typeof(showCoin))).point = p;
 					system.emitGUIParticle(mainGUI.lvPos);
 					// One coin object per 50 points, e.g. 1100 gives 22 coins, one per frame.
-					for(int n=0; n<(int)(p/50); n++)
+					for(int n=0; n<p/50; n++)
 					{
 						Instantiate(tenCoin, transform.position, Quaternion.identity);
 						yield return null;
