@@ -37,8 +37,7 @@ public class logo : MonoBehaviour {
 		GUI.DrawTexture(new Rect(Screen.width*0.5f-320,Screen.height*0.5f-120,640,240),title);
 		GUI.DrawTexture(new Rect(Screen.width-250,Screen.height-50,200,50),byBelvarel);
 		
-		if(Application.CanStreamedLevelBeLoaded("system") && Application.CanStreamedLevelBeLoaded("start")){
-		}else{
+		if(!(Application.CanStreamedLevelBeLoaded("system") && Application.CanStreamedLevelBeLoaded("start"))){
 			float l;
 			l = loadingProgress;
 			GUI.DrawTexture(new Rect(5,Screen.height-60,50,50),loadingBarG);
