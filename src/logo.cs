@@ -62,9 +62,8 @@ public class logo : MonoBehaviour {
 		}
 		
 		// The black overlay is opaque while a is 0 and clear at 1.
-		float b = 1-a;
 		Color c = GUI.color;
-		c.a = b;
+		c.a = 1-a;
 		GUI.color = c;
 		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),blackTex);		
 	}

@@ -173,8 +173,7 @@ system.save(matches.length,"length"+(this.GetComponent(typeof(mission)) as missi
 
 for(int i=0;i<matches.length;i++){
 
-string n=matches[i] as string;
-system.save(n,"match"+i+(this.GetComponent(typeof(mission)) as mission).id);
+system.save(matches[i] as string,"match"+i+(this.GetComponent(typeof(mission)) as mission).id);
 }
 
 system.save(sameTimeOn,"sameTime.sameTimeOn"+(this.GetComponent(typeof(mission)) as mission).id);
