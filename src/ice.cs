@@ -56,11 +56,11 @@ public class ice : MonoBehaviour {
 	}
 	
 	public virtual void OnCollisionStay (Collision col) {
-		foreach(ContactPoint i in col.contacts){
-			if(i.otherCollider.gameObject.GetComponent("burnable")){
+		foreach(ContactPoint contact in col.contacts){
+			if(contact.otherCollider.gameObject.GetComponent("burnable")){
 				// Scaled by the fixed timestep, so heat per second holds steady whatever the
 				// physics rate.
-				i.otherCollider.gameObject.SendMessage("addHeat",(temperature*conductivity*Time.fixedDeltaTime*10));
+				contact.otherCollider.gameObject.SendMessage("addHeat",(temperature*conductivity*Time.fixedDeltaTime*10));
         Debug.Log("ice" + temperature);
 			}
 		}
@@ -69,11 +69,11 @@ public class ice : MonoBehaviour {
 	public virtual void addHeat (object ar) {
 		Array a= new Array();
 		a = (Array)ar;
-		int t = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(a[0]);
+		int heat = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(a[0]);
 		
 		// The ice heats by a fraction of the incoming amount; once it rises above zero it melts
 		// and is destroyed.
-		temperature += t * conductivity;
+		temperature += heat * conductivity;
 		
 		if(temperature>0){
 			die();
@@ -101,17 +101,17 @@ public class ice : MonoBehaviour {
 		CancelInvoke("emitHeat");
 		Collider[] targets = new Collider[0];
 		
-		Transform bp;
-		bp = (Transform)burningPoints[Random.Range(0,burningPoints.length)];
+		Transform burningPoint;
+		burningPoint = (Transform)burningPoints[Random.Range(0,burningPoints.length)];
 		
-		targets = Physics.OverlapSphere(bp.position,3);
+		targets = Physics.OverlapSphere(burningPoint.position,3);
 		
-		foreach(Collider t in targets){
-			if(t.gameObject.GetComponent("burnable")){
-				var d= (bp.position-t.transform.position).magnitude;
+		foreach(Collider target in targets){
+			if(target.gameObject.GetComponent("burnable")){
+				var distance= (burningPoint.position-target.transform.position).magnitude;
 				// Heat fades linearly with distance, for example full strength at 0 and a third at
 				// 2 units, matching the radius-3 sphere.
-				t.gameObject.SendMessage("addHeat",new Array(temperature * (1-d/3),"black"));
+				target.gameObject.SendMessage("addHeat",new Array(temperature * (1-distance/3),"black"));
 				
 				
 			}

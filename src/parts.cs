@@ -39,7 +39,7 @@ public class parts : MonoBehaviour {
 		
 		if(movable) {
 			if(connected) {
-				var b = false;
+				var blocked = false;
 				
 				// Stays false when every linked part has been destroyed, so the part then moves on
 				// its own.
@@ -55,12 +55,12 @@ public class parts : MonoBehaviour {
 						
 						if(p.moveChecked) {
 							if(!p.movable) {
-								b = true;
+								blocked = true;
 							}
 						}
 						else {
 							if(!p.moveCheck(dir)) {
-								b = true;
+								blocked = true;
 							}
 						}
 					}
@@ -68,7 +68,7 @@ public class parts : MonoBehaviour {
 				
 				// The group moves only when no linked part is blocked; otherwise this part stays
 				// put.
-				if(!b) {
+				if(!blocked) {
 					destination.position = transform.position + dir;
 					// The destination is registered at the target cell before the part moves
 					// there.

@@ -17,32 +17,32 @@ public bool[] cols;
 /// <summary>
 /// cols is rebuilt on every call, so every colour has to show up within the same match call.
 /// </summary>
-public void match(Array c){
+public void match(Array colors){
 
 cols=new bool[matches.length];
 
 if(completed)
 return;
 
-bool v=false;
+bool allMatched=false;
 // An empty list never completes.
 if(matches.length>0)
-v=true;
+allMatched=true;
 
 for(int i=0;i<matches.length;i++){
-foreach(string co in c){
-if(co==(matches[i] as string))
+foreach(string color in colors){
+if(color==(matches[i] as string))
 cols[i]=true;
 }
 }
 
-foreach(bool d in cols){
+foreach(bool found in cols){
 
-if(!d)
-v=false;
+if(!found)
+allMatched=false;
 }
 
-if(v){
+if(allMatched){
 SendMessage("complete");
 completed=true;
 sameTimeOn=false;
@@ -186,9 +186,9 @@ public void load(){//do this after the first time
 if(system.check("sameTime.sameTimeOn"+(this.GetComponent(typeof(mission)) as mission).id)){
 matches.Clear();
 
-int le=System.Convert.ToInt32(system.read("length"+(this.GetComponent(typeof(mission)) as mission).id));
+int count=System.Convert.ToInt32(system.read("length"+(this.GetComponent(typeof(mission)) as mission).id));
 
-for(int i=0;i<le;i++){
+for(int i=0;i<count;i++){
 matches.Add(system.read("match"+i+(this.GetComponent(typeof(mission)) as mission).id));
 }
 

@@ -14,14 +14,14 @@ public int max;
 public bool completed;//otherwise stuff gets screwed up
 	
 /// <summary>
-/// i is seconds waited; truncating it means 4.9 still counts as 4.
+/// seconds is the time waited; truncating it means 4.9 still counts as 4.
 /// </summary>
-public void wait(float i){
+public void wait(float seconds){
 
 if(completed)
 return;
 
-num=(int)i;
+num=(int)seconds;
 
 if(num>=max){
 SendMessage("complete");
