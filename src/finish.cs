@@ -113,15 +113,15 @@ public class finish : MonoBehaviour
 		for(int i=0; i<3; i++)
 		{
 			var m = (mission) missions.currentMissions[i].GetComponent(typeof(mission));
-			var egm = (GameObject) Instantiate(showMission);
-			egm.SendMessage("setUp", m.getInfo());
-			egm.SendMessage("setY", i);
+			var missionRow = (GameObject) Instantiate(showMission);
+			missionRow.SendMessage("setUp", m.getInfo());
+			missionRow.SendMessage("setY", i);
 			// Each entry is wrapped in its own Array, so readers take element 0 to get the
 			// GameObject.
-			displayedMissions.Add(new Array(egm));
+			displayedMissions.Add(new Array(missionRow));
 			if(m.completed)
 			{
-				egm.SendMessage("complete");
+				missionRow.SendMessage("complete");
 			}
 			yield return new WaitForSeconds(0.2f);
 		}
@@ -186,11 +186,11 @@ public class finish : MonoBehaviour
 					GameObject dC = (GameObject) Instantiate(displayCoin);
 					// Reward grows with the square root of level, e.g. level 4 gives
 					// round(2*3+5)*100 = 1100.
-					var p = (int)(Mathf.Round(Mathf.Pow(system.level, 0.5f) * 3 + 5) * 100);
-					((showCoin) dC.GetComponent(typeof(showCoin))).point = p;
+					var reward = (int)(Mathf.Round(Mathf.Pow(system.level, 0.5f) * 3 + 5) * 100);
+					((showCoin) dC.GetComponent(typeof(showCoin))).point = reward;
 					system.emitGUIParticle(mainGUI.lvPos);
 					// One coin object per 50 points, e.g. 1100 gives 22 coins, one per frame.
-					for(int n=0; n<p/50; n++)
+					for(int n=0; n<reward/50; n++)
 					{
 						Instantiate(tenCoin, transform.position, Quaternion.identity);
 						yield return null;

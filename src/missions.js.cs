@@ -53,13 +53,13 @@ yield return null;
 }
 		notifying=true;
 
-GameObject not;
+GameObject notice;
 
-not=Instantiate(notifier) as GameObject;
-not.SendMessage("setUp",ar);
+notice=Instantiate(notifier) as GameObject;
+notice.SendMessage("setUp",ar);
 
 // A destroyed Unity object compares false, so this loop ends once the notifier removes itself.
-while(not){
+while(notice){
 yield return null;
 }
 
@@ -75,28 +75,28 @@ public void setUp(){
 currentMissions=new GameObject[3];
 missionParent=this.transform;
 
-foreach(GameObject obj in missionObjects){
-if(obj!=null){
-GameObject ub=Instantiate(obj) as GameObject;
-ub.SendMessage("load");
-ub.transform.parent=this.transform;
-ub.active=false;
+foreach(GameObject template in missionObjects){
+if(template!=null){
+GameObject missionCopy=Instantiate(template) as GameObject;
+missionCopy.SendMessage("load");
+missionCopy.transform.parent=this.transform;
+missionCopy.active=false;
 }
 }
 
 //loading from saved scenes
 if(system.check("onGoing"+0)){
 for(int i=0;i<3;i++){
-string c=system.read("onGoing"+i) as string;
-Debug.Log("loading onGoing="+c);
-foreach(Transform yoo in missionParent){
-if((yoo.GetComponent(typeof(mission)) as mission).id==c){//大元のリストと照合
+string savedId=system.read("onGoing"+i) as string;
+Debug.Log("loading onGoing="+savedId);
+foreach(Transform child in missionParent){
+if((child.GetComponent(typeof(mission)) as mission).id==savedId){//大元のリストと照合
 
-currentMissions[i]=yoo.gameObject;
-yoo.gameObject.active=true;
+currentMissions[i]=child.gameObject;
+child.gameObject.active=true;
 // Rebuilds the goal from the mission's stored count so the description text is built again.
-yoo.gameObject.SendMessage("setCount",(yoo.GetComponent(typeof(mission)) as mission).count);
-yoo.gameObject.SendMessage("activate",SendMessageOptions.DontRequireReceiver);
+child.gameObject.SendMessage("setCount",(child.GetComponent(typeof(mission)) as mission).count);
+child.gameObject.SendMessage("activate",SendMessageOptions.DontRequireReceiver);
 }
 }
 }
@@ -123,21 +123,21 @@ static public GameObject swtichMission(int i){ //returns new mission
 public void save(){
 	//seeing which ones are current
 for(int p=0;p<3;p++){
-string q=null;
-q=(currentMissions[p].GetComponent(typeof(mission)) as mission).id;
-system.save(q,"onGoing"+p);
-Debug.Log("save onGoing="+q);
+string id=null;
+id=(currentMissions[p].GetComponent(typeof(mission)) as mission).id;
+system.save(id,"onGoing"+p);
+Debug.Log("save onGoing="+id);
 }
 
 //save each mission in data
-foreach(Transform yo in missionParent){
-if(yo.gameObject.active){
-yo.gameObject.SendMessage("save");
+foreach(Transform child in missionParent){
+if(child.gameObject.active){
+child.gameObject.SendMessage("save");
 }
 else{
-yo.gameObject.active=true;
-yo.gameObject.SendMessage("save");
-yo.gameObject.active=false;
+child.gameObject.active=true;
+child.gameObject.SendMessage("save");
+child.gameObject.active=false;
 }
 }
 }
@@ -146,14 +146,14 @@ yo.gameObject.active=false;
 /// Clears progress on every mission, using the same switch-on trick as save.
 /// </summary>
 public void reset(){
-foreach(Transform yo in missionParent){
-if(yo.gameObject.active){
-yo.gameObject.SendMessage("reset");
+foreach(Transform child in missionParent){
+if(child.gameObject.active){
+child.gameObject.SendMessage("reset");
 }
 else{
-yo.gameObject.active=true;
-yo.gameObject.SendMessage("reset");
-yo.gameObject.active=false;
+child.gameObject.active=true;
+child.gameObject.SendMessage("reset");
+child.gameObject.active=false;
 }
 }
 }
@@ -168,21 +168,21 @@ float countOfLowestCurrent=1000;
 
 GameObject lowestCurrentMission=null;
 
-foreach(Transform yoo in missionParent){
-float count=(yoo.GetComponent(typeof(mission)) as mission).count;
-count+=(yoo.GetComponent(typeof(mission)) as mission).countShift;
+foreach(Transform child in missionParent){
+float count=(child.GetComponent(typeof(mission)) as mission).count;
+count+=(child.GetComponent(typeof(mission)) as mission).countShift;
 
 bool pass=false;
 
 // Ties go to the later child, since equal counts also pass.
-if(((yoo.GetComponent(typeof(mission)) as mission).repeatable||count<1)&&count<=countOfLowestCurrent){
+if(((child.GetComponent(typeof(mission)) as mission).repeatable||count<1)&&count<=countOfLowestCurrent){
 pass=true;
 }
 
 for(int i=0;i<currentMissions.Length;i++){
 
 if(currentMissions[i])
-if((currentMissions[i].GetComponent(typeof(mission)) as mission).id==(yoo.GetComponent(typeof(mission)) as mission).id){
+if((currentMissions[i].GetComponent(typeof(mission)) as mission).id==(child.GetComponent(typeof(mission)) as mission).id){
 	
 	pass=false;
 	Debug.Log("match");
@@ -192,26 +192,26 @@ if((currentMissions[i].GetComponent(typeof(mission)) as mission).id==(yoo.GetCom
 //if not currently listed as current mission
 if(pass){
 countOfLowestCurrent=count;
-lowestCurrentMission=yoo.gameObject;
+lowestCurrentMission=child.gameObject;
 }
 }
 
 // If nothing qualifies, lowestCurrentMission is still null here.
-Array newArray=new Array();
+Array info=new Array();
 
-newArray=(lowestCurrentMission.GetComponent(typeof(mission)) as mission).getInfo();
+info=(lowestCurrentMission.GetComponent(typeof(mission)) as mission).getInfo();
 //get mission according to info from mission list
 
 (lowestCurrentMission.GetComponent(typeof(mission)) as mission).completed=false;
 lowestCurrentMission.SendMessage("reset",SendMessageOptions.DontRequireReceiver);
 //reset numbers for new missions
 
-newArray[5]=System.Convert.ToSingle(newArray[5])+Random.Range(1f,1.2f);
+info[5]=System.Convert.ToSingle(info[5])+Random.Range(1f,1.2f);
 //add random number to make the goals more different
 
 lowestCurrentMission.active=true;
 lowestCurrentMission.SendMessage("activate",SendMessageOptions.DontRequireReceiver);
-lowestCurrentMission.SendMessage("setCount",newArray[5]);
+lowestCurrentMission.SendMessage("setCount",info[5]);
 
 return lowestCurrentMission;
 }
