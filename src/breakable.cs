@@ -33,7 +33,7 @@ public class breakable : UnityEngine.MonoBehaviour
 				this.pieces[num].rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
 				// Unparent first so the pieces survive when this object is destroyed below.
 				this.pieces[num].transform.parent = null;
-				num = checked(num + 1);
+				num++;
 			}
 			UnityEngine.Object.Destroy(this.gameObject);
 		}

@@ -22,7 +22,7 @@ public class chainInGame : MonoBehaviour
         if (completed)
             return;
         // Counts one per chain event; the argument is not used.
-        num = checked(num + 1);
+        num++;
         setDesc();
         if (num >= max)
         {
@@ -50,13 +50,13 @@ public class chainInGame : MonoBehaviour
                 s = "Perform " + max + " CHAINs in one game.";
             // The remaining count appears only between the first chain and completion.
             if (num > 0 && num < max)
-                s = s + " " + checked(max - num) + " left.";
+                s = s + " " + (max - num) + " left.";
         }
         else if (system.language == "Japanese")
         {
             s = "１ゲーム中に" + max + "回、CHAINを発生させよ。";
             if (num > 0 && num < max)
-                s = s + " " + "あと" + checked(max - num) + "回";
+                s = s + " " + "あと" + (max - num) + "回";
         }
         // Any other language sends a null description.
         this.SendMessage("setDescription", s);

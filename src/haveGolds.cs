@@ -48,13 +48,13 @@ public class haveGolds : MonoBehaviour
             s = "Keep " + max + " Silver Crates in the incinerator.";
             // The remaining count appears only while 0 < num < max.
             if (num > 0 && num < max)
-                s = s + " " + checked(max - num) + " more to go.";
+                s = s + " " + (max - num) + " more to go.";
         }
         else if (system.language == "Japanese")
         {
             s = "銀色の箱を" + max + "個、焼却炉の中にキープせよ。";
             if (num > 0 && num < max)
-                s = s + " " + "あと" + checked(max - num) + "個。";
+                s = s + " " + "あと" + (max - num) + "個。";
         }
         // Any other language sends a null description.
         this.SendMessage("setDescription", s);

@@ -33,7 +33,7 @@ public class iceBoxes : MonoBehaviour
     public virtual void setCount(float c)
     {
         // c 2 gives floor(4)+2 = 6; the +2 keeps max at least 2 for c of 0 or more.
-        max = checked(Mathf.FloorToInt(c * 2) + 2);
+        max = Mathf.FloorToInt(c * 2) + 2;
         setDesc();
     }
 
