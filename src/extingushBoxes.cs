@@ -34,7 +34,7 @@ public class extingushBoxes : MonoBehaviour
     public virtual void setCount(float c)
     {
         // The +1 keeps max at least 1 for c of 0 or more; c 2 gives floor(2.9)+1 = 3.
-        max = (int)(Mathf.FloorToInt(c * 1.45f) + 1);
+        max = Mathf.FloorToInt(c * 1.45f) + 1;
         setDesc();
     }
 

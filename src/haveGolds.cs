@@ -36,7 +36,7 @@ public class haveGolds : MonoBehaviour
     public virtual void setCount(float c)
     {
         // Same formula as extingushBoxes: c 2 gives max 3.
-        max = (int)(Mathf.FloorToInt(c * 1.45f) + 1);
+        max = Mathf.FloorToInt(c * 1.45f) + 1;
         setDesc();
     }
 

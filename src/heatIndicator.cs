@@ -43,7 +43,7 @@ public class heatIndicator : MonoBehaviour {
 			// Black material is not faded, so it disappears abruptly at the end.
 			if(!black)
 			{
-				var mc = (Color) model.renderer.material.GetColor("_TintColor");
+				var mc = model.renderer.material.GetColor("_TintColor");
 				mc.a = Mathf.Clamp01(life);
 				model.renderer.material.SetColor("_TintColor", mc);
 			}
