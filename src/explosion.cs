@@ -14,11 +14,9 @@ public class explosion : MonoBehaviour
 	{
 		superFlare.renderer.enabled = true;
         Vector3 temp2;
-        float temp;
         // The flare is moved to z = -4 while keeping its x and y.
-        temp = -4;
         temp2 = superFlare.transform.position;
-        temp2.z = temp;
+        temp2.z = -4;
         superFlare.transform.position = temp2;
 	    var l = 1f;
 	    for(; ((l>0));) {

@@ -63,8 +63,7 @@ public class flag : MonoBehaviour {
 		{
 			if(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(f[0], s))
 			{
-				var n = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(f[1]);
-				f[1] = n + 1;
+				f[1] = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(f[1]) + 1;
 				flag = true;
 				Debug.Log("flag, " + s + " +1");
 				break;

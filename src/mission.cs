@@ -36,8 +36,7 @@ public class mission : MonoBehaviour
     {
         // Callers read these by position, so the order must stay id, description, icon, exp,
         // repeatable, count, gameObject.
-        Array a = new Array(new object[] { id, description, icon, exp, repeatable, count, gameObject });
-        return a;
+        return new Array(new object[] { id, description, icon, exp, repeatable, count, gameObject });
     }
 
     public virtual void complete()

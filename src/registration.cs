@@ -37,10 +37,8 @@ public class registration : MonoBehaviour {
 			
 			if((int)a[0] == Mathf.RoundToInt(v.x) && (int)a[1] == Mathf.RoundToInt(v.y)) {
 				if(a[2] as GameObject) {
-					GameObject g;
-					g = (GameObject)a[2];
 					Transform t;
-					t = g.transform;
+					t = ((GameObject)a[2]).transform;
 					
 					// An entry whose object has moved off its cell or been destroyed is stale; it
 					// is removed and the index stepped back so the next entry is not skipped.
