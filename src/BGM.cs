@@ -64,15 +64,15 @@ public class BGM : MonoBehaviour
             Destroy(child.gameObject);
     }
 
-    public virtual void setBGMVolume(float i)
+    public virtual void setBGMVolume(float volume)
     {
         if (currentBGM)
-            currentBGM.SendMessage("setVolume", i);
+            currentBGM.SendMessage("setVolume", volume);
     }
 
-    public static void setVolume(float i)
+    public static void setVolume(float volume)
     {
-        GameObject.Find("BGM").SendMessage("setBGMVolume", i);
+        GameObject.Find("BGM").SendMessage("setBGMVolume", volume);
     }
 
     public static void stop()

@@ -59,17 +59,17 @@ public class BGMInstance : MonoBehaviour
         Destroy(gameObject);
     }
 
-    public virtual IEnumerator setVolume(float i)
+    public virtual IEnumerator setVolume(float volume)
     {
-        Debug.Log("setVolume " + i);
+        Debug.Log("setVolume " + volume);
         
         if (inProcess)
             yield break;
         inProcess = true;
         // MoveTowards lands exactly on the target, so this equality test ends the loop.
-        while (originalVolume != i * system.BGMVolume * 0.6f)
+        while (originalVolume != volume * system.BGMVolume * 0.6f)
         {
-            originalVolume = Mathf.MoveTowards(originalVolume, i * system.BGMVolume * 0.6f, system.deltaTime * 0.3f);
+            originalVolume = Mathf.MoveTowards(originalVolume, volume * system.BGMVolume * 0.6f, system.deltaTime * 0.3f);
             yield return null;
         }
         inProcess = false;

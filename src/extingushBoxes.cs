@@ -17,12 +17,12 @@ public class extingushBoxes : MonoBehaviour
     {
     }
 
-    public virtual void extinguish(int i)
+    public virtual void extinguish(int extinguishedCount)
     {
         if (completed)
             return;
-        // i is a running total, not an increment, so num follows the caller's latest count.
-        num = i;
+        // extinguishedCount is a running total, not an increment, so num follows the caller's latest count.
+        num = extinguishedCount;
         // setDesc is not called here, so the description never shows progress.
         if (num >= max)
         {

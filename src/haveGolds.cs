@@ -17,13 +17,13 @@ public class haveGolds : MonoBehaviour
     {
     }
 
-    public virtual void golds(int i)
+    public virtual void golds(int goldCount)
     {
         if (completed)
             return;
         // num takes the current count, so it can also fall; completion happens the first time it
         // reaches max.
-        num = i;
+        num = goldCount;
         // setDesc is not called here, so the "more to go" text does not update as the count
         // changes.
         if (num >= max)

@@ -26,10 +26,10 @@ public class heatIndicator : MonoBehaviour {
 		life = 0.5f;
 	}
 	
-	public void setSize(float i)
+	public void setSize(float newSize)
 	{
-		size = i;
-		transform.localScale = Vector3.one * i; 
+		size = newSize;
+		transform.localScale = Vector3.one * newSize; 
 	}
 	
 	/// <summary>

@@ -15,13 +15,13 @@ public class iceBoxes : MonoBehaviour
     {
     }
 
-    public virtual void checkIce(int i)
+    public virtual void checkIce(int frozenCount)
     {
         if (completed)
             return;
-        // i is the number frozen at this moment, so the goal needs max boxes frozen at the same
+        // frozenCount is the number frozen at this moment, so the goal needs max boxes frozen at the same
         // time.
-        num = i;
+        num = frozenCount;
         if (num >= max)
         {
             this.SendMessage("complete");

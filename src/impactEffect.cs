@@ -20,14 +20,14 @@ public class impactEffect : MonoBehaviour {
 		StartCoroutine(makeSound(col.relativeVelocity.magnitude));
 	}
 	
-	public virtual IEnumerator makeSound(float i){
+	public virtual IEnumerator makeSound(float speed){
 		// Hits within 0.2 seconds of a played or skipped sound are dropped.
 		if(soundLock)yield break;
 		soundLock=true;
-		if(i>impact && soundEffect!=null){
+		if(speed>impact && soundEffect!=null){
 			// Volume rises with the excess over the threshold, for example speed 30 over impact 10
 			// with volume 1 gives 1.
-			SE.play(soundEffect,transform.position,true,(i-impact)/20 * volume);
+			SE.play(soundEffect,transform.position,true,(speed-impact)/20 * volume);
 		}
 		yield return new WaitForSeconds(0.2f);
 		soundLock=false;

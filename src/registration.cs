@@ -9,11 +9,11 @@ public class registration : MonoBehaviour {
 		
 	}
 	
-	public void register (GameObject obj) {
-		Vector3 p = obj.transform.position;
+	public void register (GameObject part) {
+		Vector3 p = part.transform.position;
 		// A cell already held is never registered twice.
 		if(checkPlace(p))
-			registerds.Add(new Array(new object[]{Mathf.RoundToInt(p.x),Mathf.RoundToInt(p.y),obj}));
+			registerds.Add(new Array(new object[]{Mathf.RoundToInt(p.x),Mathf.RoundToInt(p.y),part}));
 	}
 	
 	public bool checkPlace (Vector3 v) {
