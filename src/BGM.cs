@@ -28,7 +28,7 @@ public class BGM : MonoBehaviour
 
     public virtual void playBGM(String s)
     {
-        AudioClip ac = null;
+        AudioClip clip = null;
         // The old track fades out on its own instance while the new one fades in, so the two
         // overlap briefly.
         if (currentBGM)
@@ -36,17 +36,17 @@ public class BGM : MonoBehaviour
         for (int i = 0; i < names.Length; i++)
             if (names[i] == s)
             {
-                // With no matching name ac stays null and the new instance gets a null clip.
-                ac = audioClips[i];
+                // With no matching name clip stays null and the new instance gets a null clip.
+                clip = audioClips[i];
                 break;
             }
         // Each track gets its own instance so that fades on different tracks never share the
         // inProcess flag.
-        GameObject gameObject = ((AudioSource) ((AudioSource) Instantiate(source, Vector3.zero, Quaternion.identity)).GetComponent(typeof(AudioSource))).gameObject;
-        gameObject.transform.parent = this.transform;
-        gameObject.SendMessage("setClip", ac);
-        gameObject.name = "BGM Instance";
-        currentBGM = gameObject;
+        GameObject instance = ((AudioSource) ((AudioSource) Instantiate(source, Vector3.zero, Quaternion.identity)).GetComponent(typeof(AudioSource))).gameObject;
+        instance.transform.parent = this.transform;
+        instance.SendMessage("setClip", clip);
+        instance.name = "BGM Instance";
+        currentBGM = instance;
     }
 
     public virtual void stopBGM()

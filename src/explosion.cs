@@ -13,17 +13,17 @@ public class explosion : MonoBehaviour
 	public virtual System.Collections.IEnumerator goSuperFlare()
 	{
 		superFlare.renderer.enabled = true;
-        Vector3 temp2;
+        Vector3 flarePosition;
         // The flare is moved to z = -4 while keeping its x and y.
-        temp2 = superFlare.transform.position;
-        temp2.z = -4;
-        superFlare.transform.position = temp2;
-	    var l = 1f;
-	    for(; ((l>0));) {
-			l -= (Time.deltaTime * 1.2f);
-			// l falls from 1 to 0 in about 0.83 s. Subtracting up to 0.2 at random each frame
+        flarePosition = superFlare.transform.position;
+        flarePosition.z = -4;
+        superFlare.transform.position = flarePosition;
+	    var brightness = 1f;
+	    for(; ((brightness>0));) {
+			brightness -= (Time.deltaTime * 1.2f);
+			// brightness falls from 1 to 0 in about 0.83 s. Subtracting up to 0.2 at random each frame
 			// makes it flicker as it fades.
-			superFlare.renderer.material.SetColor("_TintColor",Color.white * ((l - Random.Range(0f, 0.2f))));
+			superFlare.renderer.material.SetColor("_TintColor",Color.white * ((brightness - Random.Range(0f, 0.2f))));
 			yield return null;
         }
 	}

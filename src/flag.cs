@@ -58,18 +58,18 @@ public class flag : MonoBehaviour {
 	/// </summary>
 	public static void addFlag(string s)
 	{
-		var flag = false;
+		var found = false;
 		foreach (Array f in flags)
 		{
 			if(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(f[0], s))
 			{
 				f[1] = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(f[1]) + 1;
-				flag = true;
+				found = true;
 				Debug.Log("flag, " + s + " +1");
 				break;
 			}
 		}
-		if(!flag)
+		if(!found)
 		{
 			Debug.Log("new flag, " + s + " is created");
 			flags.Add(new Array(s, 1));

@@ -18,9 +18,9 @@ public class heatParticle : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter (Collider other) {
 		if(other.GetComponent("burnable")){
-			burnable h = (burnable)other.GetComponent("burnable");
+			burnable target = (burnable)other.GetComponent("burnable");
 			// Already burning targets let the particle pass through instead of consuming it.
-			if(!h.burning){
+			if(!target.burning){
 				other.gameObject.SendMessage("addHeat",temperature);	
 				Destroy(this.gameObject);
 			}

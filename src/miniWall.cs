@@ -25,13 +25,13 @@ public class miniWall : MonoBehaviour {
 	public void shake(){
 		CancelInvoke("shake");
 		
-		float ra;
-		ra = Random.value;
+		float roll;
+		roll = Random.value;
 		
 		// Lifts the wall up to 0.2 units; a roll above 0.6, about 40% of shakes, also spawns fire
 		// and a delayed explosion sound.
-		transform.position = iniPos + new Vector3(0,ra * 0.2f,0);
-		if( ra > 0.6f ){
+		transform.position = iniPos + new Vector3(0,roll * 0.2f,0);
+		if( roll > 0.6f ){
 			Invoke("explosion",0.5f);
 			Instantiate( fire, transform.position + Vector3.forward + Vector3.up * 0.3f ,Quaternion.identity);
 		}

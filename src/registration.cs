@@ -20,7 +20,7 @@ public class registration : MonoBehaviour {
 		Debug.Log("checkingPlace:"+v);
 		
 		//set return value
-		var re = true;
+		var placeFree = true;
 		
 		//detect massively over the edge
 		if(v.x > 4 || !(v.x >= -4)) {
@@ -32,18 +32,18 @@ public class registration : MonoBehaviour {
 		
 		//check this place
 		for(int cnt=0;cnt<registerds.length;cnt++) {
-			Array a = new Array();
-			a = (Array)registerds[cnt];
+			Array entry = new Array();
+			entry = (Array)registerds[cnt];
 			
-			if((int)a[0] == Mathf.RoundToInt(v.x) && (int)a[1] == Mathf.RoundToInt(v.y)) {
-				if(a[2] as GameObject) {
+			if((int)entry[0] == Mathf.RoundToInt(v.x) && (int)entry[1] == Mathf.RoundToInt(v.y)) {
+				if(entry[2] as GameObject) {
 					Transform t;
-					t = ((GameObject)a[2]).transform;
+					t = ((GameObject)entry[2]).transform;
 					
 					// An entry whose object has moved off its cell or been destroyed is stale; it
 					// is removed and the index stepped back so the next entry is not skipped.
-					if(Mathf.RoundToInt(t.position.x) == (int)a[0] && Mathf.RoundToInt(t.position.y) == (int)a[1]) {
-						re = false;
+					if(Mathf.RoundToInt(t.position.x) == (int)entry[0] && Mathf.RoundToInt(t.position.y) == (int)entry[1]) {
+						placeFree = false;
 					}
 					else {
 						registerds.RemoveAt(cnt);
@@ -57,7 +57,7 @@ public class registration : MonoBehaviour {
 			}
 		}
 		
-		Debug.Log("place is:"+re);
-		return re;
+		Debug.Log("place is:"+placeFree);
+		return placeFree;
 	}
 }
