@@ -24,16 +24,16 @@ public class breakable : UnityEngine.MonoBehaviour
 		if (!this.broken)
 		{
 			this.broken = true;
-			int num = 0;
-			while (num < this.pieces.Length)
+			int i = 0;
+			while (i < this.pieces.Length)
 			{
-				this.pieces[num].AddComponent(typeof(UnityEngine.Rigidbody));
-				this.pieces[num].rigidbody.isKinematic = false;
+				this.pieces[i].AddComponent(typeof(UnityEngine.Rigidbody));
+				this.pieces[i].rigidbody.isKinematic = false;
 				// Pieces stay in the play plane: Z movement and X/Y rotation are frozen.
-				this.pieces[num].rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
+				this.pieces[i].rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
 				// Unparent first so the pieces survive when this object is destroyed below.
-				this.pieces[num].transform.parent = null;
-				num++;
+				this.pieces[i].transform.parent = null;
+				i++;
 			}
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
