@@ -121,14 +121,14 @@ public class spawner : MonoBehaviour
         missionParent.BroadcastMessage("setDesc");
         checkFireNum();
         checkOxygen();
-        for (int i = 0; i < 5; i = unchecked(i + 1))
+        for (int i = 0; i < 5; i++)
         {
             GameObject egg = (GameObject)Instantiate(randomChoice(), new Vector3(-3 + i * 1.6f + UnityEngine.Random.value, -4 + i * 1.6f, 0f), Quaternion.identity);
             egg.transform.parent = burnables;
             egg.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
             egg.SendMessage("release");
         }
-        for (int i = 0; i < 3; i = unchecked(i + 1))
+        for (int i = 0; i < 3; i++)
         {
             mission m = (mission)missions.currentMissions[i].GetComponent(typeof(mission));
             GameObject egm = (GameObject)Instantiate(showMission);
@@ -172,7 +172,7 @@ public class spawner : MonoBehaviour
             if (b.burning)
             {
                 b.extinguish();
-                bs = unchecked(bs + 1);
+                bs++;
                 yield return new WaitForSeconds(0.1f);
             }
         }
@@ -218,7 +218,7 @@ public class spawner : MonoBehaviour
 
     public virtual IEnumerator allGo()
     {
-        for (int i = 0; i < displayedMissions.length; i = unchecked(i + 1))
+        for (int i = 0; i < displayedMissions.length; i++)
         {
             Array obj0 = new Array();
             object val2 = displayedMissions[i];
@@ -335,7 +335,7 @@ public class spawner : MonoBehaviour
             // still happens if the position becomes valid within those frames.
             if (dropLag > 0)
             {
-                dropLag = unchecked(dropLag - 1);
+                dropLag--;
             }
             if (Input.GetButtonUp("Fire1") || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return))
             {
@@ -378,15 +378,15 @@ public class spawner : MonoBehaviour
         // time.
         if (dropped >= nextScore)
         {
-            phase = unchecked(phase + 1);
+            phase++;
             phaseChange();
-            nextScore = unchecked(nextScore + 10);
+            nextScore += 10;
         }
         // burning is a per-frame counter, so it drains faster at higher frame rates. finishLock
         // keeps it from draining during the start sequence, and stops finish from starting twice.
         if (!finishLock && Time.timeScale != 0)
         {
-            system.burning = unchecked(system.burning - 1);
+            system.burning--;
             if (system.burning <= 0)
             {
                 finishLock = true;
@@ -396,7 +396,7 @@ public class spawner : MonoBehaviour
         fireLight.intensity = Mathf.MoveTowards(fireLight.intensity, fireLightStrength, Time.deltaTime * 5);
         if (Input.GetKeyDown(KeyCode.P))
         {
-            dropped = unchecked(dropped + 15);
+            dropped += 15;
         }
         if (!(litPerSecond <= 0))
         {
@@ -433,7 +433,7 @@ public class spawner : MonoBehaviour
             UnityRuntimeServices.Update(enumerator, child);
             if (b.burning)
             {
-                num = unchecked(num + 1);
+                num++;
                 if (sameTime.sameTimeOn)
                 {
                     col.Add(b.color);
@@ -441,11 +441,11 @@ public class spawner : MonoBehaviour
             }
             if (b.frozen)
             {
-                iceNum = unchecked(iceNum + 1);
+                iceNum++;
             }
             if (b.gold)
             {
-                goldNum = unchecked(goldNum + 1);
+                goldNum++;
             }
         }
         system.fireNum = num;
@@ -543,7 +543,7 @@ public class spawner : MonoBehaviour
                 Transform child = (Transform)val;
                 if ((bool)((GameObject)child.gameObject).GetComponent("oxygenBox"))
                 {
-                    oxygenNum1 = unchecked(oxygenNum1 + 1);
+                    oxygenNum1++;
                 }
             }
             // Oxygen falls as blocks pile up; burning blocks count only 0.4 each, and each oxygen
@@ -584,7 +584,7 @@ public class spawner : MonoBehaviour
         // new one.
         droppable = null;
         absence = 0;
-        dropped = unchecked(dropped + 1);
+        dropped++;
 
         Vector3 resetPos = checkerTrans.position;
         resetPos.x = 0;
@@ -936,7 +936,7 @@ public class spawner : MonoBehaviour
     public virtual void addWait(System.String n, float v)
     {
         bool found = default(bool);
-        for (int i = 0; i < waits.length; i = unchecked(i + 1))
+        for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
             object val19 = waits[i];
@@ -965,7 +965,7 @@ public class spawner : MonoBehaviour
     /// </summary>
     public virtual void removeWait(System.String n)
     {
-        for (int i = 0; i < waits.length; i = unchecked(i + 1))
+        for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
             object val26 = waits[i];
@@ -989,7 +989,7 @@ public class spawner : MonoBehaviour
     public virtual bool getWait(System.String n)
     {
         float num = (float)0.01;
-        for (int i = 0; i < waits.length; i = unchecked(i + 1))
+        for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
             object val27 = waits[i];
@@ -1033,7 +1033,7 @@ public class spawner : MonoBehaviour
             Array list = new Array();
             float lowest = (float)1000;
             int nod = default(int);
-            for (int i = 0; i < choices.length; i = unchecked(i + 1))
+            for (int i = 0; i < choices.length; i++)
             {
                 Array choice = new Array();
                 object val29 = choices[i];
@@ -1225,7 +1225,7 @@ public class spawner : MonoBehaviour
 
     public virtual IEnumerator spawnCoin(int m, Vector3 p)
     {
-        for (int i = 0; i < m; i = unchecked(i + 1))
+        for (int i = 0; i < m; i++)
         {
             Instantiate(coin, p, Quaternion.identity);
             yield return null;
@@ -1239,19 +1239,19 @@ public class spawner : MonoBehaviour
     /// </summary>
     public virtual IEnumerator death()
     {
-        system.burnedNum = unchecked(system.burnedNum + 1);
+        system.burnedNum++;
         // A bonus of 15 coins is paid at 10 burned blocks, then at 30, 50 and so on.
         if (system.burnedNum >= nextTen)
         {
             system.addNotification(new Array(new object[] { burnedBoxIcon, exTex, nextTen, coinPlusTex, 15 }));
             StartCoroutine_Auto(spawnCoin(15, Vector3.zero + Vector3.up * (float)1));
-            nextTen = unchecked(nextTen + 20);
+            nextTen += 20;
         }
         // A chain is already being timed, so the running coroutine counts this death and extends
         // the window.
         if (chaining)
         {
-            chainNum = unchecked(chainNum + 1);
+            chainNum++;
             yield break;
         }
         chaining = true;
@@ -1278,8 +1278,8 @@ public class spawner : MonoBehaviour
             missionParent.BroadcastMessage("chain", chainNum, SendMessageOptions.DontRequireReceiver);
             // The reward grows with the square of the chain: a chain of 3 pays 3 * 3 + 3 = 12
             // coins.
-            system.addNotification(new Array(new object[] { chainTex, exTex, chainNum, coinPlusTex, unchecked(chainNum * chainNum + 3) }));
-            StartCoroutine_Auto(spawnCoin(unchecked(chainNum * chainNum + 3), transform.position));
+            system.addNotification(new Array(new object[] { chainTex, exTex, chainNum, coinPlusTex, chainNum * chainNum + 3 }));
+            StartCoroutine_Auto(spawnCoin(chainNum * chainNum + 3, transform.position));
         }
         chaining = false;
         chainNum = 0;
