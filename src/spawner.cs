@@ -112,8 +112,8 @@ public class spawner : MonoBehaviour
         phaseChange();
         system.score = 0;
         changeLight();
-        missionParent = (GameObject)GameObject.Find("missions");
-        mainGUI = (mainGUI)((GameObject)GameObject.Find("GUI")).GetComponent("mainGUI");
+        missionParent = GameObject.Find("missions");
+        mainGUI = (mainGUI)GameObject.Find("GUI").GetComponent("mainGUI");
         mainGUI.beforeStart = true;
         mainGUI.finished = false;
         displayedMissions.Clear();
@@ -167,7 +167,7 @@ public class spawner : MonoBehaviour
             	i = Boo.Lang.Runtime.RuntimeServices.Coerce(i, typeof(Transform));
             }
             Transform child = (Transform)i;
-            burnable b = (burnable)((GameObject)child.gameObject).GetComponent("burnable");
+            burnable b = (burnable)child.gameObject.GetComponent("burnable");
             UnityRuntimeServices.Update(enumerator, child);
             if (b.burning)
             {
@@ -188,13 +188,13 @@ public class spawner : MonoBehaviour
             	j = Boo.Lang.Runtime.RuntimeServices.Coerce(j, typeof(Transform));
             }
             Transform child = (Transform)j;
-            if (((burnable)((GameObject)child.gameObject).gameObject.GetComponent(typeof(burnable))).burning)
+            if (((burnable)child.gameObject.GetComponent(typeof(burnable))).burning)
             {
-                ((burnable)((GameObject)child.gameObject).gameObject.GetComponent(typeof(burnable))).extinguish();
+                ((burnable)child.gameObject.GetComponent(typeof(burnable))).extinguish();
                 UnityRuntimeServices.Update(enumerator2, child);
             }
         }
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1f);
         extSmoke.emit = false;
     }
 
@@ -210,7 +210,7 @@ public class spawner : MonoBehaviour
         system.incinerating = true;
         BGM.play("burn");
         StartCoroutine_Auto(allGo());
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1f);
         GameObject ss = (GameObject)Instantiate(system.showScore, Vector3.zero, Quaternion.identity);
         ss.SendMessage("setScore", "keepBurning");
         finishLock = false;
@@ -250,7 +250,7 @@ public class spawner : MonoBehaviour
             p = (Vector2)Camera.main.WorldToScreenPoint(droppable.transform.position);
             // Screen space has y at the bottom but GUI space has it at the top, so y is flipped.
             p.y = (float)Screen.height - p.y;
-            GUI.Box(new Rect((float)(p.x - 35 * system.scale), (float)(p.y - 35 * system.scale), (float)(70 * system.scale), (float)(70 * system.scale)), string.Empty, GUI.skin.FindStyle("cursor"));
+            GUI.Box(new Rect(p.x - 35 * system.scale, p.y - 35 * system.scale, 70 * system.scale, 70 * system.scale), string.Empty, GUI.skin.FindStyle("cursor"));
         }
     }
 
@@ -330,7 +330,7 @@ public class spawner : MonoBehaviour
             Vector3 vec3 = checkerTrans.position;
             vec3.x = clampedX;
             checkerTrans.position = vec3;
-            droppable.transform.position = (Vector3)checkerTrans.position + Vector3.forward * -2;
+            droppable.transform.position = checkerTrans.position + Vector3.forward * -2;
             // dropLag buffers a press for 30 frames. A drop pressed while the checker is not okay
             // still happens if the position becomes valid within those frames.
             if (dropLag > 0)
@@ -429,7 +429,7 @@ public class spawner : MonoBehaviour
             	val36 = Boo.Lang.Runtime.RuntimeServices.Coerce(val36, typeof(Transform));
             }
             Transform child = (Transform)val36;
-            burnable b = (burnable)((GameObject)child.gameObject).GetComponent("burnable");
+            burnable b = (burnable)child.gameObject.GetComponent("burnable");
             UnityRuntimeServices.Update(enumerator, child);
             if (b.burning)
             {
@@ -471,7 +471,7 @@ public class spawner : MonoBehaviour
         if (!(litPerSecond <= 4))
         {
             system.addNotification(new Array(new object[] { flashOverTex, coinPlusTex, 10 }));
-            StartCoroutine_Auto(spawnCoin(10, Vector3.zero + Vector3.up * (float)1));
+            StartCoroutine_Auto(spawnCoin(10, Vector3.zero + Vector3.up * 1f));
             SE.play("flashover", "dont");
             litPerSecond = 0;
         }
@@ -496,7 +496,7 @@ public class spawner : MonoBehaviour
         CancelInvoke("checkOxygen");
         CancelInvoke("spawn");
         CancelInvoke("callSpawn");
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1f);
         mainGUI.finishGame();
         SE.play("finish");
         BGM.setVolume(0.2f);
@@ -513,7 +513,7 @@ public class spawner : MonoBehaviour
         CancelInvoke("changeLight");
         if (system.burning > 0)
         {
-            fireLightStrength = system.fireNum * UnityEngine.Random.Range(0.3f, (float)1) * 0.5f;
+            fireLightStrength = system.fireNum * UnityEngine.Random.Range(0.3f, 1f) * 0.5f;
         }
         else
         {
@@ -541,7 +541,7 @@ public class spawner : MonoBehaviour
                 	val = Boo.Lang.Runtime.RuntimeServices.Coerce(val, typeof(Transform));
                 }
                 Transform child = (Transform)val;
-                if ((bool)((GameObject)child.gameObject).GetComponent("oxygenBox"))
+                if ((bool)child.gameObject.GetComponent("oxygenBox"))
                 {
                     oxygenNum1++;
                 }
@@ -552,15 +552,15 @@ public class spawner : MonoBehaviour
             system.oxygen = (1 - (burnables.childCount - system.fireNum * 0.6f + 0) / (20f + oxygenNum1 * 3)) * 200;
             // Without the clamp, small piles give values above 100 (10 blocks, 5 burning, gives
             // 130), and large piles go negative. The floor stays at 2, never 0.
-            system.oxygen = Mathf.Clamp(system.oxygen, (float)2, (float)100);
+            system.oxygen = Mathf.Clamp(system.oxygen, 2f, 100f);
         }
         else
         {
             // Same formula as above, with the fixed divisor of 20.
             system.oxygen = (1 - (burnables.childCount - system.fireNum * 0.6f + 0) / 20f) * 200;
-            system.oxygen = Mathf.Clamp(system.oxygen, (float)2, (float)100);
+            system.oxygen = Mathf.Clamp(system.oxygen, 2f, 100f);
         }
-        Invoke("checkOxygen", (float)1);
+        Invoke("checkOxygen", 1f);
     }
 
     /// <summary>
@@ -902,28 +902,28 @@ public class spawner : MonoBehaviour
         switch (rnd)
         {
             case 1:
-                target = (GameObject)yellowWood;
+                target = yellowWood;
                 break;
             case 2:
-                target = (GameObject)purpleWood;
+                target = purpleWood;
                 break;
             case 3:
-                target = (GameObject)cyanWood;
+                target = cyanWood;
                 break;
             case 4:
-                target = (GameObject)blackWood;
+                target = blackWood;
                 break;
             case 5:
-                target = (GameObject)iceWood;
+                target = iceWood;
                 break;
             case 6:
-                target = (GameObject)redWood;
+                target = redWood;
                 break;
             case 7:
-                target = (GameObject)greenWood;
+                target = greenWood;
                 break;
             case 8:
-                target = (GameObject)blueWood;
+                target = blueWood;
                 break;
         }
         return target;
@@ -948,7 +948,7 @@ public class spawner : MonoBehaviour
             w = (Array)val19;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
-                float current = Boo.Lang.Runtime.RuntimeServices.UnboxSingle((object)w[1]);
+                float current = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]);
                 w[1] = current + v;
                 found = true;
             }
@@ -988,7 +988,7 @@ public class spawner : MonoBehaviour
     /// </summary>
     public virtual bool getWait(System.String n)
     {
-        float num = (float)0.01;
+        float num = 0.01f;
         for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
@@ -1001,7 +1001,7 @@ public class spawner : MonoBehaviour
             w = (Array)val27;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
-                num = Boo.Lang.Runtime.RuntimeServices.UnboxSingle((object)w[1]);
+                num = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]);
             }
         }
         int result;
@@ -1024,14 +1024,14 @@ public class spawner : MonoBehaviour
     /// </summary>
     public virtual GameObject getBurnable()
     {
-        GameObject target = (GameObject)null;
+        GameObject target = null;
         // getWait resets "special" to 0.01 when it succeeds, so after a special block the normal
         // path returns. For example, after four normal picks the weight is 0.01 + 0.8 and the next
         // roll succeeds about 81% of the time.
         if (!getWait("special"))
         {
             Array list = new Array();
-            float lowest = (float)1000;
+            float lowest = 1000f;
             int nod = default(int);
             for (int i = 0; i < choices.length; i++)
             {
@@ -1043,7 +1043,7 @@ public class spawner : MonoBehaviour
                 	val29 = Boo.Lang.Runtime.RuntimeServices.Coerce(val29, typeof(Array));
                 }
                 choice = (Array)val29;
-                float p = Boo.Lang.Runtime.RuntimeServices.UnboxSingle((object)choice[1]);
+                float p = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(choice[1]);
                 // An unused entry (weight 0) gets a random weight below 0.9, and used entries
                 // carry at least 1. So every entry is picked once before any repeats, in random
                 // order. With ten entries, the first ten picks cover all ten.
@@ -1067,7 +1067,7 @@ public class spawner : MonoBehaviour
                 	val31 = Boo.Lang.Runtime.RuntimeServices.Coerce(val31, typeof(Array));
                 }
                 res = (Array)val31;
-                float p = Boo.Lang.Runtime.RuntimeServices.UnboxSingle((object)res[1]);
+                float p = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(res[1]);
                 // Adding 1 marks this entry as used for this round. Weights reset only when
                 // phaseChange rebuilds choices.
                 res[1] = p + 1;
@@ -1097,36 +1097,36 @@ public class spawner : MonoBehaviour
                     // blocks every later assignment.
                     if (!done && getWait("oxygenBox"))
                     {
-                        target = (GameObject)oxygenBox;
+                        target = oxygenBox;
                         done = true;
                     }
                     else
                     {
-                        addWait("oxygenBox", (float)0.1);
+                        addWait("oxygenBox", 0.1f);
                     }
                 }
                 if (getDynamite.red)
                 {
                     if (!done && getWait("dynamiteRed"))
                     {
-                        target = (GameObject)dynamiteRed;
+                        target = dynamiteRed;
                         done = true;
                     }
                     else
                     {
-                        addWait("dynamiteRed", (float)0.1);
+                        addWait("dynamiteRed", 0.1f);
                     }
                 }
                 if (getDynamite.green)
                 {
                     if (!done && getWait("dynamiteGreen"))
                     {
-                        target = (GameObject)dynamiteGreen;
+                        target = dynamiteGreen;
                         done = true;
                     }
                     else
                     {
-                        addWait("dynamiteGreen", (float)0.1);
+                        addWait("dynamiteGreen", 0.1f);
                     }
                 }
                 if (getDynamite.blue)
@@ -1145,46 +1145,46 @@ public class spawner : MonoBehaviour
                 {
                     if (!done && getWait("gasRed"))
                     {
-                        target = (GameObject)gasRed;
+                        target = gasRed;
                         done = true;
                     }
                     else
                     {
-                        addWait("gasRed", (float)0.1);
+                        addWait("gasRed", 0.1f);
                     }
                 }
                 if (getGas.green)
                 {
                     if (!done && getWait("gasGreen"))
                     {
-                        target = (GameObject)gasGreen;
+                        target = gasGreen;
                         done = true;
                     }
                     else
                     {
-                        addWait("gasGreen", (float)0.1);
+                        addWait("gasGreen", 0.1f);
                     }
                 }
                 if (getGas.blue)
                 {
                     if (!done && getWait("gasBlue"))
                     {
-                        target = (GameObject)gasBlue;
+                        target = gasBlue;
                         done = true;
                     }
                     else
                     {
-                        addWait("gasBlue", (float)0.1);
+                        addWait("gasBlue", 0.1f);
                     }
                 }
                 if (!done && getWait("goldBox"))
                 {
-                    target = (GameObject)goldBox;
+                    target = goldBox;
                     done = true;
                 }
                 else
                 {
-                    addWait("goldBox", (float)0.1);
+                    addWait("goldBox", 0.1f);
                 }
                 if (!done && getWait("randomChoice()"))
                 {
@@ -1197,13 +1197,13 @@ public class spawner : MonoBehaviour
                 }
                 if (!done && getWait("concrete"))
                 {
-                    target = (GameObject)concrete;
+                    target = concrete;
                     done = true;
                 }
                 else
                 {
                     // Concrete grows more slowly than the others, at 0.08 per miss.
-                    addWait("concrete", (float)0.08);
+                    addWait("concrete", 0.08f);
                 }
             }
             else
@@ -1211,14 +1211,14 @@ public class spawner : MonoBehaviour
                 // specialProb is only written here in the code shown.
                 specialProb = 0.01f;
                 addWait("special", 0.2f);
-                target = (GameObject)whiteWood;
+                target = whiteWood;
             }
         }
         // The very first block of a game is always starter, whatever was rolled above. The rolls
         // above still update the weights.
         if (dropped == 0)
         {
-            target = (GameObject)starter;
+            target = starter;
         }
         return target;
     }
@@ -1244,7 +1244,7 @@ public class spawner : MonoBehaviour
         if (system.burnedNum >= nextTen)
         {
             system.addNotification(new Array(new object[] { burnedBoxIcon, exTex, nextTen, coinPlusTex, 15 }));
-            StartCoroutine_Auto(spawnCoin(15, Vector3.zero + Vector3.up * (float)1));
+            StartCoroutine_Auto(spawnCoin(15, Vector3.zero + Vector3.up * 1f));
             nextTen += 20;
         }
         // A chain is already being timed, so the running coroutine counts this death and extends
@@ -1261,7 +1261,7 @@ public class spawner : MonoBehaviour
 
         // Time.deltaTime is scaled, so while slowed to 0.2 the 0.3 s window lasts about 1.5 s in
         // real time. Each new death restarts the window.
-        while (time < (float)0.3)
+        while (time < 0.3f)
         {
             time += Time.deltaTime;
             if (chainNum > inic)
@@ -1288,7 +1288,7 @@ public class spawner : MonoBehaviour
         {
             yield return null;
         }
-        Time.timeScale = (float)1;
+        Time.timeScale = 1f;
         yield break;
     }
 
