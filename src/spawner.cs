@@ -156,7 +156,7 @@ public class spawner : MonoBehaviour
         CancelInvoke("spawn");
         CancelInvoke("callSpawn");
         yield return new WaitForSeconds(1.5f);
-        int bs = default(int);
+        int bs = 0;
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator.MoveNext())
         {
@@ -416,9 +416,9 @@ public class spawner : MonoBehaviour
     {
         CancelInvoke("checkFireNum");
         int num = 0;
-        int goldNum = default(int);
+        int goldNum = 0;
         Array col = new Array();
-        int iceNum = default(int);
+        int iceNum = 0;
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator.MoveNext())
         {
@@ -530,7 +530,7 @@ public class spawner : MonoBehaviour
         CancelInvoke("checkOxygen");
         if (getOxygenBox.on)
         {
-            int oxygenNum1 = default(int);
+            int oxygenNum1 = 0;
             System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
             while (enumerator.MoveNext())
             {
@@ -895,7 +895,7 @@ public class spawner : MonoBehaviour
     public virtual GameObject randomChoice()
     {
         GameObject target = null;
-        int rnd = default(int);
+        int rnd = 0;
         // Rounding 1 + 7 * value gives 1 to 8. The end values 1 and 8 each occur half as often as
         // the middle ones (1/14 against 1/7).
         rnd = (int)Mathf.Round(1 + 7 * UnityEngine.Random.value);
@@ -935,7 +935,7 @@ public class spawner : MonoBehaviour
     /// </summary>
     public virtual void addWait(System.String n, float v)
     {
-        bool found = default(bool);
+        bool found = false;
         for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
@@ -1032,7 +1032,7 @@ public class spawner : MonoBehaviour
         {
             Array list = new Array();
             float lowest = 1000f;
-            int nod = default(int);
+            int nod = 0;
             for (int i = 0; i < choices.length; i++)
             {
                 Array choice = new Array();
@@ -1089,7 +1089,7 @@ public class spawner : MonoBehaviour
             {
                 // whiteWood is the fallback when no special roll below succeeds.
                 target = whiteWood;
-                bool done = default(bool);
+                bool done = false;
                 if (getOxygenBox.on)
                 {
                     // Each special kind keeps its own weight, which grows by 0.1 per miss: 0.1,
@@ -1256,7 +1256,7 @@ public class spawner : MonoBehaviour
         }
         chaining = true;
         float time = 0;
-        int inic = default(int);
+        int inic = 0;
         inic = chainNum;
 
         // Time.deltaTime is scaled, so while slowed to 0.2 the 0.3 s window lasts about 1.5 s in
