@@ -159,8 +159,7 @@ public class burnable : MonoBehaviour {
 			else if(c1 == "cyan") { if(c2 == "blue" || c2 == "green") ret = mix; }
 			else if(c1 == "purple") { if(c2 == "blue" || c2 == "red") ret = mix; }
 			else if(c1 == "yellow") { if(c2 == "green" || c2 == "red") ret = mix; }
-			else if(c1 == "black"){}
-			else{ret = 0.12f;}
+			else if(c1 != "black"){ret = 0.12f;}
 			
 			if(c1 == ""||c1 == null || c1.Length < 0){
 				Debug.LogWarning("UNKNOWN FIRE COLOR:" + c1);
