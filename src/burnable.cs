@@ -494,8 +494,7 @@ public class burnable : MonoBehaviour {
 			UnityScript.Lang.Array a = new UnityScript.Lang.Array();
 			a = (UnityScript.Lang.Array)colors[i];
 			if(object.Equals(a[0],c)){
-				float p = (float)a[1];
-				a[1] = h+p;
+				a[1] = h+(float)a[1];
 				flg = true;
 			}
 		}
@@ -508,10 +507,9 @@ public class burnable : MonoBehaviour {
 		for(int i = 0;i < colors.length;i++){
 			UnityScript.Lang.Array a = new UnityScript.Lang.Array();
 			a = (UnityScript.Lang.Array)colors[i];
-			float o = (float)a[1];
 			// Only strictly greater totals win, and p starts at 0. If every total is zero or
 			// negative, the object's own colour is used.
-			if(o <= p)continue;
+			if((float)a[1] <= p)continue;
 			p = (float)a[1];
 			col = (string)a[0];
 		}

@@ -948,8 +948,7 @@ public class spawner : MonoBehaviour
             w = (Array)val19;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
-                float current = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]);
-                w[1] = current + v;
+                w[1] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]) + v;
                 found = true;
             }
         }
@@ -1067,10 +1066,9 @@ public class spawner : MonoBehaviour
                 	val31 = Boo.Lang.Runtime.RuntimeServices.Coerce(val31, typeof(Array));
                 }
                 res = (Array)val31;
-                float p = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(res[1]);
                 // Adding 1 marks this entry as used for this round. Weights reset only when
                 // phaseChange rebuilds choices.
-                res[1] = p + 1;
+                res[1] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(res[1]) + 1;
                 object val31x1 = res[0];
                 if (val31x1 is GameObject){}
                 else
