@@ -123,26 +123,26 @@ public class spawner : MonoBehaviour
         checkOxygen();
         for (int i = 0; i < 5; i++)
         {
-            GameObject egg = (GameObject)Instantiate(randomChoice(), new Vector3(-3 + i * 1.6f + UnityEngine.Random.value, -4 + i * 1.6f, 0f), Quaternion.identity);
-            egg.transform.parent = burnables;
-            egg.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
-            egg.SendMessage("release");
+            GameObject block = (GameObject)Instantiate(randomChoice(), new Vector3(-3 + i * 1.6f + UnityEngine.Random.value, -4 + i * 1.6f, 0f), Quaternion.identity);
+            block.transform.parent = burnables;
+            block.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+            block.SendMessage("release");
         }
         for (int i = 0; i < 3; i++)
         {
             mission m = (mission)missions.currentMissions[i].GetComponent(typeof(mission));
-            GameObject egm = (GameObject)Instantiate(showMission);
-            egm.SendMessage("setUp", m.getInfo());
-            egm.SendMessage("setY", i);
+            GameObject card = (GameObject)Instantiate(showMission);
+            card.SendMessage("setUp", m.getInfo());
+            card.SendMessage("setY", i);
             // Each displayed mission is wrapped in a one-element Array; allGo reads element 0.
-            displayedMissions.Add(new Array(new object[] { egm }));
+            displayedMissions.Add(new Array(new object[] { card }));
             yield return new WaitForSeconds(0.1f);
         }
     }
 
     /// <summary>
-    /// Stops spawning and timers, then puts out burning blocks one by one at 0.1 s intervals. bs
-    /// counts them for the missions.
+    /// Stops spawning and timers, then puts out burning blocks one by one at 0.1 s intervals.
+    /// extinguishedNum counts them for the missions.
     /// </summary>
     public virtual IEnumerator extinguish()
     {
@@ -156,7 +156,7 @@ public class spawner : MonoBehaviour
         CancelInvoke("spawn");
         CancelInvoke("callSpawn");
         yield return new WaitForSeconds(1.5f);
-        int bs = 0;
+        int extinguishedNum = 0;
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator.MoveNext())
         {
@@ -172,11 +172,11 @@ public class spawner : MonoBehaviour
             if (b.burning)
             {
                 b.extinguish();
-                bs++;
+                extinguishedNum++;
                 yield return new WaitForSeconds(0.1f);
             }
         }
-        missionParent.BroadcastMessage("extinguish", bs, SendMessageOptions.DontRequireReceiver);
+        missionParent.BroadcastMessage("extinguish", extinguishedNum, SendMessageOptions.DontRequireReceiver);
         // A second pass puts out anything still burning after the paced loop.
         System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator2.MoveNext())
@@ -415,7 +415,7 @@ public class spawner : MonoBehaviour
     public virtual void checkFireNum()
     {
         CancelInvoke("checkFireNum");
-        int num = 0;
+        int fireNum = 0;
         int goldNum = 0;
         Array col = new Array();
         int iceNum = 0;
@@ -433,7 +433,7 @@ public class spawner : MonoBehaviour
             UnityRuntimeServices.Update(enumerator, child);
             if (b.burning)
             {
-                num++;
+                fireNum++;
                 if (sameTime.sameTimeOn)
                 {
                     col.Add(b.color);
@@ -448,7 +448,7 @@ public class spawner : MonoBehaviour
                 goldNum++;
             }
         }
-        system.fireNum = num;
+        system.fireNum = fireNum;
         if (iceBoxes.iceBoxesOn)
         {
             missionParent.BroadcastMessage("checkIce", iceNum, SendMessageOptions.DontRequireReceiver);
@@ -530,7 +530,7 @@ public class spawner : MonoBehaviour
         CancelInvoke("checkOxygen");
         if (getOxygenBox.on)
         {
-            int oxygenNum1 = 0;
+            int oxygenBoxNum = 0;
             System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
             while (enumerator.MoveNext())
             {
@@ -543,13 +543,13 @@ public class spawner : MonoBehaviour
                 Transform child = (Transform)val;
                 if ((bool)child.gameObject.GetComponent("oxygenBox"))
                 {
-                    oxygenNum1++;
+                    oxygenBoxNum++;
                 }
             }
             // Oxygen falls as blocks pile up; burning blocks count only 0.4 each, and each oxygen
             // box widens the divisor by 3. Example: 15 blocks with 2 burning and no boxes gives (1
             // - (15 - 1.2) / 20) * 200 = 62.
-            system.oxygen = (1 - (burnables.childCount - system.fireNum * 0.6f + 0) / (20f + oxygenNum1 * 3)) * 200;
+            system.oxygen = (1 - (burnables.childCount - system.fireNum * 0.6f + 0) / (20f + oxygenBoxNum * 3)) * 200;
             // Without the clamp, small piles give values above 100 (10 blocks, 5 burning, gives
             // 130), and large piles go negative. The floor stays at 2, never 0.
             system.oxygen = Mathf.Clamp(system.oxygen, 2f, 100f);
@@ -987,7 +987,7 @@ public class spawner : MonoBehaviour
     /// </summary>
     public virtual bool getWait(System.String n)
     {
-        float num = 0.01f;
+        float weight = 0.01f;
         for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
@@ -1000,11 +1000,11 @@ public class spawner : MonoBehaviour
             w = (Array)val27;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
-                num = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]);
+                weight = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]);
             }
         }
         int result;
-        if (!(num <= UnityEngine.Random.value))
+        if (!(weight <= UnityEngine.Random.value))
         {
             removeWait(n);
             result = 1;
@@ -1031,7 +1031,7 @@ public class spawner : MonoBehaviour
         {
             Array list = new Array();
             float lowest = 1000f;
-            int nod = 0;
+            int lowestIndex = 0;
             for (int i = 0; i < choices.length; i++)
             {
                 Array choice = new Array();
@@ -1054,12 +1054,12 @@ public class spawner : MonoBehaviour
                 if (!(p > lowest))
                 {
                     lowest = p;
-                    nod = i;
+                    lowestIndex = i;
                 }
             }
             {
                 Array res = new Array();
-                object val31 = choices[nod];
+                object val31 = choices[lowestIndex];
                 if (val31 is Array){}
                 else
                 {
@@ -1221,11 +1221,11 @@ public class spawner : MonoBehaviour
         return target;
     }
 
-    public virtual IEnumerator spawnCoin(int m, Vector3 p)
+    public virtual IEnumerator spawnCoin(int count, Vector3 position)
     {
-        for (int i = 0; i < m; i++)
+        for (int i = 0; i < count; i++)
         {
-            Instantiate(coin, p, Quaternion.identity);
+            Instantiate(coin, position, Quaternion.identity);
             yield return null;
         }
         yield break;
