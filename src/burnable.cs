@@ -177,14 +177,14 @@ public class burnable : MonoBehaviour {
 			// Product of heat, colour conductivity and own conductivity. Any positive result under
 			// 1 is raised to 1 so weak heat still counts. Example: h=10, c=0.02, conductivity=0.2
 			// gives 0.04, which becomes 1.
-			float hhh = h*c * conductivity;
-			if(hhh < 1 && hhh > 0)hhh = 1;
+			float heat = h*c * conductivity;
+			if(heat < 1 && heat > 0)heat = 1;
 			// Positive heat is scaled by the square of oxygen as a fraction, so steppedOxygen 50
 			// gives 0.25 of the heat. Negative heat (ice) ignores oxygen.
-			if(hhh>0)temperature += hhh*(1/system.speedCoefficient) * Mathf.Pow(system.steppedOxygen*0.01f,2);
-			else temperature += hhh*(1/system.speedCoefficient);
-			addColor(col,hhh);
-			StartCoroutine(spawnFireFly(col,hhh));
+			if(heat>0)temperature += heat*(1/system.speedCoefficient) * Mathf.Pow(system.steppedOxygen*0.01f,2);
+			else temperature += heat*(1/system.speedCoefficient);
+			addColor(col,heat);
+			StartCoroutine(spawnFireFly(col,heat));
 			// The small offset keeps the ratio above zero at temperature 0, so smoke emission is
 			// never exactly zero there.
 			float s = (temperature+0.0001f)/lightingTemperature;
@@ -198,7 +198,7 @@ public class burnable : MonoBehaviour {
 			if(heatIndicatorInterval <= 0 && system.flareOn){
 				GameObject hi = (GameObject)Instantiate(heatIndicator,transform.position,Quaternion.identity);
 				hi.SendMessage("setColor",col);
-				hi.SendMessage("setSize",Mathf.Clamp(hhh/100*0.8f+0.2f,0.2f,1.0f));
+				hi.SendMessage("setSize",Mathf.Clamp(heat/100*0.8f+0.2f,0.2f,1.0f));
 				hi.SendMessage("go");
 				heatIndicatorInterval = 0.3f;
 			}
@@ -217,11 +217,11 @@ public class burnable : MonoBehaviour {
 		//damage
 		if(!burning){
 			float c = getCond(color,col);
-			float hhh = h*c * conductivity;
-			if(hhh < 0.1f && hhh >0)hhh = 0.1f;
-			if(hhh>0)temperature += hhh*(1/system.speedCoefficient) * Mathf.Pow(system.steppedOxygen*0.01f,2);
-			else temperature += hhh*(1/system.speedCoefficient);
-			addColor(col,hhh);
+			float heat = h*c * conductivity;
+			if(heat < 0.1f && heat >0)heat = 0.1f;
+			if(heat>0)temperature += heat*(1/system.speedCoefficient) * Mathf.Pow(system.steppedOxygen*0.01f,2);
+			else temperature += heat*(1/system.speedCoefficient);
+			addColor(col,heat);
 			
 			float s = (temperature+0.0001f)/lightingTemperature;
 			smoke.minEmission = 7*s;
@@ -231,7 +231,7 @@ public class burnable : MonoBehaviour {
 			if(heatIndicatorInterval <= 0 && system.flareOn){
 				GameObject hi = (GameObject)Instantiate(heatIndicator,transform.position,Quaternion.identity);
 				hi.SendMessage("setColor",col);
-				hi.SendMessage("setSize",Mathf.Clamp(hhh/100*0.8f+0.2f,0.2f,1.0f));
+				hi.SendMessage("setSize",Mathf.Clamp(heat/100*0.8f+0.2f,0.2f,1.0f));
 				hi.SendMessage("go");
 				heatIndicatorInterval = 0.3f;
 			}
@@ -285,19 +285,19 @@ public class burnable : MonoBehaviour {
 			CancelInvoke ("emitHeat");
 			Collider[] col;
 			col = Physics.OverlapSphere(transform.position, 2);
-			foreach(Collider ua in col){
-				if(ua.gameObject.GetComponent(typeof(burnable)) && !((burnable)ua.gameObject.GetComponent(typeof(burnable))).burning){
-					float dista = (transform.position - ua.transform.position).magnitude;
-					float para = 1 - dista/3;
-					if(para < 0)para = 0;
+			foreach(Collider other in col){
+				if(other.gameObject.GetComponent(typeof(burnable)) && !((burnable)other.gameObject.GetComponent(typeof(burnable))).burning){
+					float dist = (transform.position - other.transform.position).magnitude;
+					float falloff = 1 - dist/3;
+					if(falloff < 0)falloff = 0;
 					// Falloff over distance d is (10(1-d/3))²·0.1, which gives 10 at d=0 and about
 					// 1.1 at d=2. The overlap radius 2 keeps d below 3, so the clamp to 0 only
 					// guards.
-					para = Mathf.Pow(para*10,2)*0.1f;
-					float fff;
-					if(frozen)fff = (temperature)*para;
-					else fff = (temperature)*para;
-					((burnable)ua.gameObject.GetComponent(typeof(burnable))).addHeat(fff,fireColor);
+					falloff = Mathf.Pow(falloff*10,2)*0.1f;
+					float heat;
+					if(frozen)heat = (temperature)*falloff;
+					else heat = (temperature)*falloff;
+					((burnable)other.gameObject.GetComponent(typeof(burnable))).addHeat(heat,fireColor);
 				}
 			}
 			Invoke("emitHeat",1);
@@ -308,16 +308,16 @@ public class burnable : MonoBehaviour {
 		Collider[] col;
 		col = null;
 		col = Physics.OverlapSphere(transform.position, 2);
-		foreach(Collider ua in col){
-			if(ua.gameObject.GetComponent("burnable")){
-				float dist = (transform.position - ua.transform.position).magnitude;
-				float p = 1 - dist/3;
-				if(p < 0)p = 0;
-				p = Mathf.Pow(p*10,2)*0.1f;
-				float ff;
-				if(frozen)ff = (temperature)*p;
-				else ff = (temperature)*p*system.steppedOxygen*0.01f;
-				((burnable)ua.gameObject.GetComponent(typeof(burnable))).addHeat(ff*2,fireColor);
+		foreach(Collider other in col){
+			if(other.gameObject.GetComponent("burnable")){
+				float dist = (transform.position - other.transform.position).magnitude;
+				float falloff = 1 - dist/3;
+				if(falloff < 0)falloff = 0;
+				falloff = Mathf.Pow(falloff*10,2)*0.1f;
+				float heat;
+				if(frozen)heat = (temperature)*falloff;
+				else heat = (temperature)*falloff*system.steppedOxygen*0.01f;
+				((burnable)other.gameObject.GetComponent(typeof(burnable))).addHeat(heat*2,fireColor);
 			}
 		}
 	}
@@ -455,7 +455,7 @@ public class burnable : MonoBehaviour {
 		if(burningToDeath)yield break;
 		burningToDeath = true;
 		float ini = deathTime;
-		bool dlb = false;
+		bool deathLightSpawned = false;
 		while(deathTime > 0 && burning){
 			float r = deathTime/ini;
 			deathTime -= Time.deltaTime*  (1/system.speedCoefficient);
@@ -469,8 +469,8 @@ public class burnable : MonoBehaviour {
 			system.burning = 20;
 			
 			// The death light is spawned once, when 3 seconds of burn remain.
-			if(deathTime <= 3 && !dlb){
-				dlb = true;
+			if(deathTime <= 3 && !deathLightSpawned){
+				deathLightSpawned = true;
 				GameObject d = (GameObject)Instantiate(deathLight,transform.position+Vector3.forward*0.5f,Random.rotation);
 				d.SendMessage("setColor",fireColor);
 				d.transform.parent = transform;
@@ -488,29 +488,29 @@ public class burnable : MonoBehaviour {
 		/// to its pair, or a new pair is created.
 		/// </summary>
 		public void addColor(string c, float h){
-		bool flg = false;
+		bool found = false;
 		if(!system.certifyColor(c)){Debug.LogWarning("unknownColor");return;}
 		for(int i = 0;i < colors.length;i++){
 			UnityScript.Lang.Array a = new UnityScript.Lang.Array();
 			a = (UnityScript.Lang.Array)colors[i];
 			if(object.Equals(a[0],c)){
 				a[1] = h+(float)a[1];
-				flg = true;
+				found = true;
 			}
 		}
-		if(flg) return;
+		if(found) return;
 		colors.Add(new UnityScript.Lang.Array(new object[]{c,h}));
 	}
 	public string getBiggestColor(){
-		float p = 0;
+		float biggest = 0;
 		string col = color;
 		for(int i = 0;i < colors.length;i++){
 			UnityScript.Lang.Array a = new UnityScript.Lang.Array();
 			a = (UnityScript.Lang.Array)colors[i];
-			// Only strictly greater totals win, and p starts at 0. If every total is zero or
+			// Only strictly greater totals win, and biggest starts at 0. If every total is zero or
 			// negative, the object's own colour is used.
-			if((float)a[1] <= p)continue;
-			p = (float)a[1];
+			if((float)a[1] <= biggest)continue;
+			biggest = (float)a[1];
 			col = (string)a[0];
 		}
 		if(col == null || col.Length < 0) col = "white";
@@ -548,17 +548,17 @@ public class burnable : MonoBehaviour {
 		Transform trans = null;
 		trans = transform;
 		col = Physics.OverlapSphere(trans.position, explosionRange);
-		foreach(Collider ua in col){
-			if(ua.gameObject.GetComponent("burnable")){
-				float dist = (trans.position - ua.transform.position).magnitude;
+		foreach(Collider other in col){
+			if(other.gameObject.GetComponent("burnable")){
+				float dist = (trans.position - other.transform.position).magnitude;
 				// The blast heat falls off linearly to zero at explosionRange+1, so neighbours at
 				// the edge still get some heat. Example: range 4, d=2 gives
 				// 0.6·temperature·oxygen·explosionHeat.
-				float fff = temperature*Mathf.Clamp01(1-dist/(explosionRange+1))*system.steppedOxygen*0.01f * explosionHeat;
-				((burnable)ua.gameObject.GetComponent(typeof(burnable))).addHeat(fff,fireColor,true);
+				float heat = temperature*Mathf.Clamp01(1-dist/(explosionRange+1))*system.steppedOxygen*0.01f * explosionHeat;
+				((burnable)other.gameObject.GetComponent(typeof(burnable))).addHeat(heat,fireColor,true);
 				// Pushes each neighbour away from this object, more strongly the farther away it
 				// is.
-				ua.rigidbody.AddForce((trans.position-ua.transform.position)*-1 * explosionForce);
+				other.rigidbody.AddForce((trans.position-other.transform.position)*-1 * explosionForce);
 			}
 		}
 		
