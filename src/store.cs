@@ -148,7 +148,7 @@ public class store : MonoBehaviour {
 			if(system.iconButton(system.scaleRect(200,440,40,40),downButtonTex)){
 				preY += 1;
 				if(preY >productObject.length-4) 
-		   			preY = ((int)productObject.length)-4;
+		   			preY = productObject.length-4;
 			}
 		}
 		if(preY > 0){
@@ -184,7 +184,7 @@ public class store : MonoBehaviour {
 			}
 		}
 		else moving=false;
-		float max = ((int)productObject.length)-4;
+		float max = productObject.length-4;
 		if(max < 0) max = 0;
 		// y eases toward preY at 4 rows per second, and both are then clamped to 0 through max.
 		if(preY != y) y = Mathf.MoveTowards(y,preY,Time.deltaTime*4);
@@ -207,8 +207,8 @@ public class store : MonoBehaviour {
 			buyLock = true;
 			Invoke("buyUnlock",0.2f);
 			if(!productToShow.bought)buy();
-			else if(productToShow.on) ((GameObject)productToShow.gameObject).SendMessage("deactivate");
-			else if(!productToShow.on) ((GameObject)productToShow.gameObject).SendMessage("activate");
+			else if(productToShow.on) productToShow.gameObject.SendMessage("deactivate");
+			else if(!productToShow.on) productToShow.gameObject.SendMessage("activate");
 		}
 		if(!productToShow.bought) {
 			GUI.DrawTexture(system.scaleRect(65,12,25,25),oneCoinTex);
