@@ -227,19 +227,15 @@ public class mainGUI : MonoBehaviour {
 			GUI.BeginGroup(system.scaleRect(20,60,300,600));
 		
 			if( scoreChange > 0 ){
-				float sca;
-				sca=Mathf.Clamp01(scoreChange);
 				Color scaleThis=GUI.color;
-				scaleThis.a = sca;
+				scaleThis.a = Mathf.Clamp01(scoreChange);
 				GUI.color = scaleThis;
 				GUI.DrawTexture( system.scaleRect(3,5,100,50),stroke,ScaleMode.ScaleToFit );
 			}
 			
 			// Resets the alpha to 1 so the score fade does not carry over to the icons below.
-			int addOn;
-			addOn=1;
 			Color newC=GUI.color;
-			newC.a = addOn;
+			newC.a = 1;
 			GUI.color = newC;
 			GUI.DrawTexture( system.scaleRect(5,0,60,60),oneCoinTex );
 			system.showNumber( system.scaleRect(0,15,100,40), system.score );
@@ -258,10 +254,8 @@ public class mainGUI : MonoBehaviour {
 				GUI.color = newC2;
 				GUI.DrawTexture( system.scaleRect(10,150,80,80),oxygenAlarm );
 				
-				int addOnA;
-				addOnA=1;
 				Color oldC=GUI.color;
-				oldC.a = addOnA;
+				oldC.a = 1;
 				GUI.color = oldC;
 			}
 			// Clips the gauge width to the oxygen percentage; for example, 40 gives 80*0.4 = 32

@@ -152,10 +152,7 @@ public class setting : MonoBehaviour {
 		// Only the rows that can be seen are drawn: from one row before y up to five rows on; each
 		// row is 80 units tall, scrolled by y.
 		for(int opt = Mathf.Clamp(Mathf.CeilToInt(y)-1,0,options.length-1);opt<Mathf.CeilToInt(y)+5&&opt<options.length;opt++) {
-			Array eo = new Array();
-			eo = (Array)options[opt];
-			
-			productButton(eo,system.scaleRect(0,(int)(opt*80-80*y),270,80));
+			productButton((Array)options[opt],system.scaleRect(0,(int)(opt*80-80*y),270,80));
 		}
 		
 		GUI.EndGroup();

@@ -134,9 +134,7 @@ public class store : MonoBehaviour {
 		// Only rows near the scroll position are drawn: from ceil(y)-1 to ceil(y)+4. With y = 2.3
 		// that is rows 2 to 6, each 80 high and shifted up by 80*y.
 		for(int i = Mathf.Clamp(Mathf.CeilToInt(y)-1,0,productObject.length-1);i<(Mathf.Ceil(y)+5) && i<productObject.length;i++){
-			GameObject o = null;
-			o = (GameObject)productObject[i];
-			productButton(o,system.scaleRect(0,(int)(i*80-80*y),270,80));
+			productButton((GameObject)productObject[i],system.scaleRect(0,(int)(i*80-80*y),270,80));
 		}
 		GUI.EndGroup();
 		GUI.EndGroup();
@@ -268,9 +266,7 @@ public class store : MonoBehaviour {
 				StartCoroutine(showDetail());
 			}
 		}
-		string n=null;
-		n = (string)pr.title;
-		system.text(system.scaleRect(50,25,190,30),n);
+		system.text(system.scaleRect(50,25,190,30),pr.title);
 		
 		GUI.DrawTexture(system.scaleRect(180,30,20,20),oneCoinTex);
 		system.text(system.scaleRect(200,25,80,30),string.Empty+pr.price);

@@ -406,8 +406,7 @@ public class system : MonoBehaviour{
 	public void OnGUI(){
 		if(hider > 0){
 			GUI.depth = -4;
-			var r = hider;
-			var c = GUI.color; c.a = r; GUI.color = c;
+			var c = GUI.color; c.a = hider; GUI.color = c;
 			
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), hiderTex);
 			
@@ -444,11 +443,9 @@ public class system : MonoBehaviour{
 				// Entries past notificationLimit fade out. With a limit of 3, index 4 is fully
 				// transparent.
 				if(i > notificationLimit){
-					var v = 1 - Mathf.Clamp01(i - notificationLimit);
-					c = GUI.color; c.a = v; GUI.color = c;
+					c = GUI.color; c.a = 1 - Mathf.Clamp01(i - notificationLimit); GUI.color = c;
 				}
-				var a = GUI.color.a * Mathf.Clamp01(notificationWait);
-				c = GUI.color; c.a = a; GUI.color = c;
+				c = GUI.color; c.a = GUI.color.a * Mathf.Clamp01(notificationWait); GUI.color = c;
 				var lastx = 0;
 				
 				foreach(var k in n){
@@ -486,8 +483,7 @@ public class system : MonoBehaviour{
 		
 		// The alpha pulses between 0.1 and 1.0. Full alpha is restored afterward so later GUI
 		// drawing is not faded.
-		var a = Mathf.PingPong(Time.time * 2, 0.9f) + 0.1f;
-		var c = GUI.color; c.a = a; GUI.color = c;
+		var c = GUI.color; c.a = Mathf.PingPong(Time.time * 2, 0.9f) + 0.1f; GUI.color = c;
 		
 		GUI.Box(rec,"", GUI.skin.FindStyle("shade"));
 		
@@ -889,9 +885,7 @@ public class system : MonoBehaviour{
 	/// </summary>
 	public static Rect scaleRect(int x, int y, int w, int h){
 		var t = new Rect(x,y,w,h);
-		Rect ret;
-		ret = new Rect(Mathf.RoundToInt(t.x * scale), Mathf.RoundToInt(t.y * scale), Mathf.RoundToInt(t.width * scale), Mathf.RoundToInt(t.height * scale));
-		return ret;
+		return new Rect(Mathf.RoundToInt(t.x * scale), Mathf.RoundToInt(t.y * scale), Mathf.RoundToInt(t.width * scale), Mathf.RoundToInt(t.height * scale));
 	}
 	
 	/// <summary>
@@ -932,12 +926,10 @@ public class system : MonoBehaviour{
 	}
 	
 	public static bool check(string name){
-		bool result;
-		result = PlayerPrefs.HasKey(name + "int") ||
+		return PlayerPrefs.HasKey(name + "int") ||
 					PlayerPrefs.HasKey(name + "boolean") || 
 					PlayerPrefs.HasKey(name + "float") || 
 					PlayerPrefs.HasKey(name + "String");
-		return result;
 	}
 
 	public static void addNotification(Array t){
