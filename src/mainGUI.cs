@@ -138,8 +138,7 @@ public class mainGUI : MonoBehaviour {
 			guides.Add(new Array(new object[]{guideTex[7],"箱を20個落とす度に熱が伝わる速度が上昇します。これにより箱は発火しやすくなりますが、同時に爆発も早くなります"}));
 		}
 		
-		Array a = new Array();
-		a = guides[0] as Array;
+		Array a = guides[0] as Array;
 		
 		guideTexToShow = a[0] as Texture;
 		guideStringToShow = a[1] as string;
@@ -353,8 +352,7 @@ public class mainGUI : MonoBehaviour {
 	/// </summary>
 	public void changeGuideNum(int i){
 		guideNum = Mathf.Clamp(guideNum+i,0,guides.length-1);
-		Array a = new Array();
-		a = guides[guideNum] as Array;
+		Array a = guides[guideNum] as Array;
 		
 		guideTexToShow = a[0] as Texture;
 		guideStringToShow = a[1] as string;
@@ -417,8 +415,7 @@ public class mainGUI : MonoBehaviour {
 	/// </summary>
 	public IEnumerator allGo(){
 		for(int i=0;i<displayedMissions.length;i++){
-			Array a = new Array();
-			a = displayedMissions[i] as Array;
+			Array a = displayedMissions[i] as Array;
 			GameObject obj = a[0] as GameObject;
 			obj.SendMessage("exit");
 			float tt=0.1f;

@@ -142,10 +142,8 @@ public class setting : MonoBehaviour {
 		
 		GUI.BeginGroup(system.scaleRect(40,80,270,320));
 		
-		var sp = new Vector2();
-		sp = GUIUtility.GUIToScreenPoint(new Vector2(0,0));
-		var ep = new Vector2();
-		ep = GUIUtility.GUIToScreenPoint(new Vector2(270*system.scale,320*system.scale));
+		var sp = GUIUtility.GUIToScreenPoint(new Vector2(0,0));
+		var ep = GUIUtility.GUIToScreenPoint(new Vector2(270*system.scale,320*system.scale));
 		
 		buttonsRect = new Rect(sp.x,sp.y,ep.x-sp.x,ep.y-sp.y);
 		

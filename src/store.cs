@@ -123,13 +123,11 @@ public class store : MonoBehaviour {
 		if(system.language == "English")GUI.DrawTexture(system.scaleRect(0,0,350,490),paperTexEn);
 		else if(system.language == "Japanese")GUI.DrawTexture(system.scaleRect(0,0,350,490),paperTexJp);
 		GUI.BeginGroup(system.scaleRect(40,80,270,320));
-		Vector2 pos = new  Vector2(0,0);
-		pos = GUIUtility.GUIToScreenPoint(new Vector2(0,0));
+		Vector2 pos = GUIUtility.GUIToScreenPoint(new Vector2(0,0));
 		
 		// The list area's scaled corners are turned into screen points, so Update can test mouse
 		// hits against them.
-		Vector2 fin = new Vector2(270*system.scale,320*system.scale);
-		fin = GUIUtility.GUIToScreenPoint(new Vector2(270*system.scale,320*system.scale));
+		Vector2 fin = GUIUtility.GUIToScreenPoint(new Vector2(270*system.scale,320*system.scale));
 		buttonsRect = new Rect(pos.x,pos.y,fin.x-pos.x,fin.y-pos.y);
 		// Only rows near the scroll position are drawn: from ceil(y)-1 to ceil(y)+4. With y = 2.3
 		// that is rows 2 to 6, each 80 high and shifted up by 80*y.
@@ -246,8 +244,7 @@ public class store : MonoBehaviour {
 	
 	public virtual  void  productButton(GameObject o,Rect rec){
 		GUI.BeginGroup(rec);
-		product pr = null;
-		pr = (product)o.GetComponent(typeof(product));
+		product pr = (product)o.GetComponent(typeof(product));
 		if(!pr.bought){
 			// Clicks count only while the mouse is over the list and scrolling has stopped, preY
 			// == y.

@@ -352,8 +352,7 @@ public class system : MonoBehaviour{
 		// its list index, so older entries slide up after a new one is put in front.
 		if(notification.length > 0){
 			for(var i = 0; i < notification.length; i++){
-				var ee = new Array();
-				ee = notification[i] as Array;
+				var ee = notification[i] as Array;
 				var t = System.Convert.ToSingle(ee[1]);
 				if(t < i)
 					ee[1] = t + Time.deltaTime * (i - t + 1);
@@ -426,16 +425,14 @@ public class system : MonoBehaviour{
 			var h = 50;
 			for(var i = 0; i < notification.length; i++){
 				
-				var ee = new Array();
-				ee = notification[i] as Array;
+				var ee = notification[i] as Array;
 				var e = System.Convert.ToSingle(ee[1]);
 				// Slot 0 sits at the bottom, 50 units high. Each higher index is drawn one slot
 				// further up.
 				var y = or.y - (e + 1) * h;
 				
 				GUI.BeginGroup(scaleRect(30, (int)y, 500, h));
-				var n = new Array();
-				n = ee[0] as Array;
+				var n = ee[0] as Array;
 				Color c;
 				// Each entry starts from full alpha, so no fade carries over from the hider or
 				// the entry before.
@@ -942,8 +939,7 @@ public class system : MonoBehaviour{
 	/// </summary>
 	public void addN(Array t){
 		for(var i = 0; i < notification.length; i++){
-			var ee = new Array();
-			ee = notification[i] as Array;
+			var ee = notification[i] as Array;
 			ee[1] = i;
 		}
 		notification.Unshift(new Array(new object[]{t, -1}));
