@@ -138,10 +138,10 @@ public class mainGUI : MonoBehaviour {
 			guides.Add(new Array(new object[]{guideTex[7],"箱を20個落とす度に熱が伝わる速度が上昇します。これにより箱は発火しやすくなりますが、同時に爆発も早くなります"}));
 		}
 		
-		Array a = guides[0] as Array;
+		Array page = guides[0] as Array;
 		
-		guideTexToShow = a[0] as Texture;
-		guideStringToShow = a[1] as string;
+		guideTexToShow = page[0] as Texture;
+		guideStringToShow = page[1] as string;
 	}
 	
 	public void Update () {
@@ -283,20 +283,20 @@ public class mainGUI : MonoBehaviour {
 			lvPos = GUIUtility.GUIToScreenPoint(new Vector2((system.or.x*0.5f+50+100)*system.scale,(system.or.y*0.5f-50+100)*system.scale));
 		}
 		
-		int smaller;
-			smaller=90;
-		if( beforeStart && system.iconButton( system.scaleRect((int)(system.or.x - smaller),smaller,smaller,smaller),system.lang( guideIcon,guideIconJp ) ) ) showGuide = !showGuide;
+		int iconSize;
+			iconSize=90;
+		if( beforeStart && system.iconButton( system.scaleRect((int)(system.or.x - iconSize),iconSize,iconSize,iconSize),system.lang( guideIcon,guideIconJp ) ) ) showGuide = !showGuide;
 		
 		if( !finished && !beforeStart ){
 			if( Time.timeScale != 0 ){
-				if( system.iconButton( system.scaleRect((int)(system.or.x - smaller),0,smaller,smaller),system.lang( pauseTex, pauseTexJp ) ) && !pausingProcess ) StartCoroutine(pause());
+				if( system.iconButton( system.scaleRect((int)(system.or.x - iconSize),0,iconSize,iconSize),system.lang( pauseTex, pauseTexJp ) ) && !pausingProcess ) StartCoroutine(pause());
 			}else{
-				if( system.iconButton( system.scaleRect((int)(system.or.x - smaller),0,smaller,smaller),system.lang( playTex, playTexJp ) ) && !pausingProcess ) StartCoroutine(pause());
+				if( system.iconButton( system.scaleRect((int)(system.or.x - iconSize),0,iconSize,iconSize),system.lang( playTex, playTexJp ) ) && !pausingProcess ) StartCoroutine(pause());
 			}
 			
 			// During play this opens the guide by also pausing the game; when paused or already
 			// pausing it only toggles the guide.
-			if( system.iconButton( system.scaleRect((int)(system.or.x - smaller),smaller,smaller,smaller) ,system.lang( guideIcon,guideIconJp ) ) )
+			if( system.iconButton( system.scaleRect((int)(system.or.x - iconSize),iconSize,iconSize,iconSize) ,system.lang( guideIcon,guideIconJp ) ) )
 				if( !pausingProcess && Time.timeScale != 0 ){
 					StartCoroutine(pause());
 					showGuide = true;
@@ -305,14 +305,14 @@ public class mainGUI : MonoBehaviour {
 				}
 			
 			if( Time.timeScale != 0 ){
-				if( system.iconButton( system.scaleRect((int)(system.or.x - smaller),smaller*3,smaller,smaller),system.lang( fireExtTex, fireExtTexJp ) ) && !extinguishLock ){
+				if( system.iconButton( system.scaleRect((int)(system.or.x - iconSize),iconSize*3,iconSize,iconSize),system.lang( fireExtTex, fireExtTexJp ) ) && !extinguishLock ){
 					GameObject.Find("spawner").SendMessage("extinguish");
 					extinguishLock = true;
 				}
 				
 				// The white drop is only spent while extinguishLock is unset, and the check keeps
 				// the count from going below zero.
-				if( system.dropWhiteNum > 0 ) if( system.iconButton( system.scaleRect((int)(system.or.x - smaller),smaller*2,smaller,smaller),dropWhiteTex ) && !extinguishLock ){
+				if( system.dropWhiteNum > 0 ) if( system.iconButton( system.scaleRect((int)(system.or.x - iconSize),iconSize*2,iconSize,iconSize),dropWhiteTex ) && !extinguishLock ){
 					GameObject.Find("spawner").SendMessage("changeToWhite");
 					system.dropWhiteNum -= 1;
 				}
@@ -350,12 +350,12 @@ public class mainGUI : MonoBehaviour {
 	/// <summary>
 	/// guideNum is clamped to the pages, so scrolling past either end stays on the end page.
 	/// </summary>
-	public void changeGuideNum(int i){
-		guideNum = Mathf.Clamp(guideNum+i,0,guides.length-1);
-		Array a = guides[guideNum] as Array;
+	public void changeGuideNum(int step){
+		guideNum = Mathf.Clamp(guideNum+step,0,guides.length-1);
+		Array page = guides[guideNum] as Array;
 		
-		guideTexToShow = a[0] as Texture;
-		guideStringToShow = a[1] as string;
+		guideTexToShow = page[0] as Texture;
+		guideStringToShow = page[1] as string;
 		Debug.Log("guide is set");
 	}
 	
@@ -377,12 +377,12 @@ public class mainGUI : MonoBehaviour {
 			// panel, with a 0.1 second gap before the next.
 			for(int i=0;i<3;i++){
 				mission m = missions.currentMissions[i].GetComponent(typeof(mission)) as mission;
-				GameObject egm = Instantiate( showMission ) as GameObject;
-				egm.SendMessage("setUp",m.getInfo());
-				egm.SendMessage("setY",i);
-				displayedMissions.Add(new Array(new object[]{egm}));
+				GameObject panel = Instantiate( showMission ) as GameObject;
+				panel.SendMessage("setUp",m.getInfo());
+				panel.SendMessage("setY",i);
+				displayedMissions.Add(new Array(new object[]{panel}));
 				
-				if( (missions.currentMissions[i].GetComponent(typeof(mission)) as mission).completed ) egm.SendMessage("complete");
+				if( (missions.currentMissions[i].GetComponent(typeof(mission)) as mission).completed ) panel.SendMessage("complete");
 				
 				float t=0.1f;
 				while( t >0 ){
@@ -415,9 +415,9 @@ public class mainGUI : MonoBehaviour {
 	/// </summary>
 	public IEnumerator allGo(){
 		for(int i=0;i<displayedMissions.length;i++){
-			Array a = displayedMissions[i] as Array;
-			GameObject obj = a[0] as GameObject;
-			obj.SendMessage("exit");
+			Array entry = displayedMissions[i] as Array;
+			GameObject panel = entry[0] as GameObject;
+			panel.SendMessage("exit");
 			float tt=0.1f;
 			while( tt >0 ){
 				yield return null;

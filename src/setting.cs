@@ -233,15 +233,15 @@ public class setting : MonoBehaviour {
 		}
 		
 		// With fewer than four options, the scroll stays at 0.
-		float n = options.length-4;
-		if(!(n >= 0))
-			n = 0;
+		float max = options.length-4;
+		if(!(max >= 0))
+			max = 0;
 		
 		if(preY != y)
 			y = Mathf.MoveTowards(y,preY,Time.deltaTime*4);
 		
-		y = Mathf.Clamp(y,0,n);
-		preY = Mathf.Clamp(preY,0,n);
+		y = Mathf.Clamp(y,0,max);
+		preY = Mathf.Clamp(preY,0,max);
 		
 		
 		if(buttonsRect.Contains(mp)) {

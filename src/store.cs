@@ -42,25 +42,25 @@ public class store : MonoBehaviour {
 		// never picked.
 		int preCost = 100000;
 		int worst = 0;
-		int cnt = 0;
+		int rounds = 0;
 		// Each round adds every product at the next higher price. With prices 50, 50, 200 the
 		// rounds add two indexes, then one. The limit of 80 rounds stops the loop when slots are
 		// empty or prices are too high, since those never reach holder.
-		while(holder.length != products.Length && cnt < 80){
-			cnt++;
+		while(holder.length != products.Length && rounds < 80){
+			rounds++;
 			for(int i = 0;i < products.Length;i++){
 				// Empty slots are skipped but still count in products.Length, so the loop ends
 				// only at the 80-round limit.
 				if(!products[i]) continue;
-				int pri = ((product)products[i].GetComponent(typeof(product))).price;
-				if(pri > worst){
+				int price = ((product)products[i].GetComponent(typeof(product))).price;
+				if(price > worst){
 					// Equal prices are kept in array order, so ties stay in their list order.
-					if(pri==preCost){
+					if(price==preCost){
 						rankMemo.Add(i);
 						continue;
 					}
-					else if(pri < preCost) {
-						preCost = pri;
+					else if(price < preCost) {
+						preCost = price;
 						rankMemo.Clear();
 						rankMemo.Add(i);
 					}

@@ -352,11 +352,11 @@ public class system : MonoBehaviour{
 		// its list index, so older entries slide up after a new one is put in front.
 		if(notification.length > 0){
 			for(var i = 0; i < notification.length; i++){
-				var ee = notification[i] as Array;
-				var t = System.Convert.ToSingle(ee[1]);
-				if(t < i)
-					ee[1] = t + Time.deltaTime * (i - t + 1);
-				else ee[1] = i;
+				var entry = notification[i] as Array;
+				var position = System.Convert.ToSingle(entry[1]);
+				if(position < i)
+					entry[1] = position + Time.deltaTime * (i - position + 1);
+				else entry[1] = i;
 			}
 			// All notifications are cleared together 3 seconds after the last one was added. OnGUI
 			// fades them out during the final second.
@@ -425,14 +425,14 @@ public class system : MonoBehaviour{
 			var h = 50;
 			for(var i = 0; i < notification.length; i++){
 				
-				var ee = notification[i] as Array;
-				var e = System.Convert.ToSingle(ee[1]);
+				var entry = notification[i] as Array;
+				var position = System.Convert.ToSingle(entry[1]);
 				// Slot 0 sits at the bottom, 50 units high. Each higher index is drawn one slot
 				// further up.
-				var y = or.y - (e + 1) * h;
+				var y = or.y - (position + 1) * h;
 				
 				GUI.BeginGroup(scaleRect(30, (int)y, 500, h));
-				var n = ee[0] as Array;
+				var content = entry[0] as Array;
 				Color c;
 				// Each entry starts from full alpha, so no fade carries over from the hider or
 				// the entry before.
@@ -445,7 +445,7 @@ public class system : MonoBehaviour{
 				c = GUI.color; c.a = GUI.color.a * Mathf.Clamp01(notificationWait); GUI.color = c;
 				var lastx = 0;
 				
-				foreach(var k in n){
+				foreach(var k in content){
 					var thisx = 0;
 					// Only Texture2D and int items are drawn; anything else is skipped. A texture
 					// is scaled to a height of 50 using its own aspect ratio. An int takes 75
@@ -804,16 +804,16 @@ public class system : MonoBehaviour{
 		GUI.EndGroup();
 	}
 	
-	public static void addExp(float i){
-		exp += i;
+	public static void addExp(float amount){
+		exp += amount;
 	}
 	
 	/// <summary>
 	/// The total is kept in 0..999999 and saved at once, so every change to points is written to
 	/// disk.
 	/// </summary>
-	public static void addPoints(float i){
-		points = (int)(points + i);
+	public static void addPoints(float amount){
+		points = (int)(points + amount);
 		points = Mathf.Clamp(points, 0 ,999999);
 		GameObject.Find("system").GetComponent<system>().saveSystem();
 	}
@@ -939,8 +939,8 @@ public class system : MonoBehaviour{
 	/// </summary>
 	public void addN(Array t){
 		for(var i = 0; i < notification.length; i++){
-			var ee = notification[i] as Array;
-			ee[1] = i;
+			var entry = notification[i] as Array;
+			entry[1] = i;
 		}
 		notification.Unshift(new Array(new object[]{t, -1}));
 		notificationWait = 3;
