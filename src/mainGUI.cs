@@ -331,18 +331,18 @@ public class mainGUI : MonoBehaviour {
 	}
 	
 	public void guide(){
-		float su;
-		su = 0.9f;
+		float guideScale;
+		guideScale = 0.9f;
 		
 		GUI.depth= -1;
-		GUI.BeginGroup(system.scaleRect((int)(system.or.x*0.5f-225*su),(int)(50*su),(int)(450*su),(int)(300*su)));
-		GUI.DrawTexture( system.scaleRect(0,0,(int)(450*su),(int)(300*su)),guideBackTex );
-		GUI.DrawTexture( system.scaleRect((int)(25*su),(int)(25*su),(int)(400*su),(int)(200*su)),guideTexToShow );
-		system.text( system.scaleRect((int)(35*su),(int)(215*su),(int)(380*su),(int)(60*su)),guideStringToShow );
+		GUI.BeginGroup(system.scaleRect((int)(system.or.x*0.5f-225*guideScale),(int)(50*guideScale),(int)(450*guideScale),(int)(300*guideScale)));
+		GUI.DrawTexture( system.scaleRect(0,0,(int)(450*guideScale),(int)(300*guideScale)),guideBackTex );
+		GUI.DrawTexture( system.scaleRect((int)(25*guideScale),(int)(25*guideScale),(int)(400*guideScale),(int)(200*guideScale)),guideTexToShow );
+		system.text( system.scaleRect((int)(35*guideScale),(int)(215*guideScale),(int)(380*guideScale),(int)(60*guideScale)),guideStringToShow );
 		
-		if( guideNum < guides.length-1 ) if( system.iconButton( system.scaleRect((int)(410*su),(int)(260*su),(int)(40*su),(int)(40*su)),downTex ) ) changeGuideNum(1);
-		if( guideNum > 0 ) if( system.iconButton( system.scaleRect((int)(0*su),(int)(260*su),(int)(40*su),(int)(40*su)),upTex ) ) changeGuideNum(-1);
-		if( system.iconButton( system.scaleRect((int)(410*su),(int)(0*su),(int)(40*su),(int)(40*su)),closeTex ) ) showGuide = false;
+		if( guideNum < guides.length-1 ) if( system.iconButton( system.scaleRect((int)(410*guideScale),(int)(260*guideScale),(int)(40*guideScale),(int)(40*guideScale)),downTex ) ) changeGuideNum(1);
+		if( guideNum > 0 ) if( system.iconButton( system.scaleRect((int)(0*guideScale),(int)(260*guideScale),(int)(40*guideScale),(int)(40*guideScale)),upTex ) ) changeGuideNum(-1);
+		if( system.iconButton( system.scaleRect((int)(410*guideScale),(int)(0*guideScale),(int)(40*guideScale),(int)(40*guideScale)),closeTex ) ) showGuide = false;
 		
 		GUI.EndGroup();
 	}

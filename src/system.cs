@@ -929,22 +929,22 @@ public class system : MonoBehaviour{
 					PlayerPrefs.HasKey(name + "String");
 	}
 
-	public static void addNotification(Array t){
-		GameObject.Find("system").SendMessage("addN", t);
+	public static void addNotification(Array content){
+		GameObject.Find("system").SendMessage("addN", content);
 	}
 	
 	/// <summary>
 	/// Existing entries snap to their index. The new entry starts at -1, below the bottom slot, and
 	/// slides up into slot 0.
 	/// </summary>
-	public void addN(Array t){
+	public void addN(Array content){
 		for(var i = 0; i < notification.length; i++){
 			var entry = notification[i] as Array;
 			entry[1] = i;
 		}
-		notification.Unshift(new Array(new object[]{t, -1}));
+		notification.Unshift(new Array(new object[]{content, -1}));
 		notificationWait = 3;
-		Debug.Log("not"+t);
+		Debug.Log("not"+content);
 	}
 	
 	/// <summary>
