@@ -181,22 +181,22 @@ public class setting : MonoBehaviour {
 	/// <summary>
 	/// Every change of a toggle saves the settings a frame later, once the caller has stored it.
 	/// </summary>
-	public bool toggleButton (object rec,bool b) {
-		var r = b;
-		if(b) {
+	public bool toggleButton (object rec,bool on) {
+		var result = on;
+		if(on) {
 			if(system.iconButton((Rect)rec,onButton)) {
-				r = false;
+				result = false;
 				Invoke("save",0);
 			}
 		}
-		else if(!b) {
+		else if(!on) {
 			if(system.iconButton((Rect)rec,offButton)) {
-				r = true;
+				result = true;
 				Invoke("save",0);
 			}
 		}
 		
-		return r;
+		return result;
 	}
 	
 	public void Update () {
@@ -266,21 +266,21 @@ public class setting : MonoBehaviour {
 		}
 	}
 	
-	public void productButton (Array o,Rect rec) {
+	public void productButton (Array option,Rect rec) {
 		GUI.BeginGroup(rec);
 		
-		string t;
-		t = (string)o[1];
+		string label;
+		label = (string)option[1];
 		
-		System.Action<Rect> f;
-		f = (System.Action<Rect>)o[0];
+		System.Action<Rect> draw;
+		draw = (System.Action<Rect>)option[0];
 		
 		GUI.DrawTexture(system.scaleRect(0,0,270,80),productTex);
 		
-		system.text(system.scaleRect(30,30,100,30),t);
+		system.text(system.scaleRect(30,30,100,30),label);
 		
 		// The action draws in the row's own group space.
-		f(rec);
+		draw(rec);
 		
 		GUI.EndGroup();
 	}
