@@ -113,15 +113,15 @@ public class finish : MonoBehaviour
 		for(int i=0; i<3; i++)
 		{
 			var m = (mission) missions.currentMissions[i].GetComponent(typeof(mission));
-			var missionRow = (GameObject) Instantiate(showMission);
-			missionRow.SendMessage("setUp", m.getInfo());
-			missionRow.SendMessage("setY", i);
+			var panel = (GameObject) Instantiate(showMission);
+			panel.SendMessage("setUp", m.getInfo());
+			panel.SendMessage("setY", i);
 			// Each entry is wrapped in its own Array, so readers take element 0 to get the
 			// GameObject.
-			displayedMissions.Add(new Array(missionRow));
+			displayedMissions.Add(new Array(panel));
 			if(m.completed)
 			{
-				missionRow.SendMessage("complete");
+				panel.SendMessage("complete");
 			}
 			yield return new WaitForSeconds(0.2f);
 		}
@@ -136,9 +136,9 @@ public class finish : MonoBehaviour
 			Array a = new Array();
 			var b = displayedMissions[i]; if(!(b is Array)) b = Boo.Lang.Runtime.RuntimeServices.Coerce(b, typeof(Array)); a = (Array) b;
 			
-			var d = a[0]; if(!(d is GameObject)) d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject)); var obj = (GameObject) d;
+			var d = a[0]; if(!(d is GameObject)) d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject)); var panel = (GameObject) d;
 			
-			obj.SendMessage("exit");
+			panel.SendMessage("exit");
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
@@ -150,17 +150,17 @@ public class finish : MonoBehaviour
 			Array a = new Array();
 			var b = displayedMissions[i]; if(!(b is Array)) b = Boo.Lang.Runtime.RuntimeServices.Coerce(b, typeof(Array)); a = (Array) b;
 			
-			var d = a[0]; if(!(d is GameObject)) d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject)); var obj = (GameObject) d;
+			var d = a[0]; if(!(d is GameObject)) d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject)); var panel = (GameObject) d;
 			
 			showMission m = null;
-			m = (showMission) obj.GetComponent("showMission");
+			m = (showMission) panel.GetComponent("showMission");
 			// Completed missions are rewarded and swapped in display order, one at a time.
 			if(m.completed)
 			{				
 				yield return new WaitForSeconds(1);
 				system.addExp(m.exp);
-				obj.SendMessage("exit");
-				obj.SendMessage("emitParticle");
+				panel.SendMessage("exit");
+				panel.SendMessage("emitParticle");
 				yield return new WaitForSeconds(0.5f);
 				// The replacement keeps slot i so its row lands where the old one left.
 				GameObject rep = missions.swtichMission(i);

@@ -131,11 +131,11 @@ public class spawner : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             mission m = (mission)missions.currentMissions[i].GetComponent(typeof(mission));
-            GameObject card = (GameObject)Instantiate(showMission);
-            card.SendMessage("setUp", m.getInfo());
-            card.SendMessage("setY", i);
+            GameObject panel = (GameObject)Instantiate(showMission);
+            panel.SendMessage("setUp", m.getInfo());
+            panel.SendMessage("setY", i);
             // Each displayed mission is wrapped in a one-element Array; allGo reads element 0.
-            displayedMissions.Add(new Array(new object[] { card }));
+            displayedMissions.Add(new Array(new object[] { panel }));
             yield return new WaitForSeconds(0.1f);
         }
     }
@@ -234,8 +234,8 @@ public class spawner : MonoBehaviour
             {
             	val3 = Boo.Lang.Runtime.RuntimeServices.Coerce(val3, typeof(GameObject));
             }
-            GameObject obj = (GameObject)val3;
-            obj.SendMessage("exit");
+            GameObject panel = (GameObject)val3;
+            panel.SendMessage("exit");
             yield return new WaitForSeconds(0.1f);
         }
         yield break;
