@@ -138,11 +138,11 @@ public class BurnColor : MonoBehaviour
         {
             num = RuntimeServices.UnboxInt32(system.read("num" + ((mission)GetComponent(typeof(mission))).id));
             max = RuntimeServices.UnboxInt32(system.read("max" + ((mission)GetComponent(typeof(mission))).id));
-            object obj = system.read("color" + ((mission)GetComponent(typeof(mission))).id);
+            object savedColor = system.read("color" + ((mission)GetComponent(typeof(mission))).id);
             // Converts a stored value that is not already a string.
-            if (!(obj is string))
-                obj = RuntimeServices.Coerce(obj, typeof(string));
-            color = (string)obj;
+            if (!(savedColor is string))
+                savedColor = RuntimeServices.Coerce(savedColor, typeof(string));
+            color = (string)savedColor;
         }
     }
 }

@@ -251,11 +251,11 @@ public class burnable : MonoBehaviour {
 		if(!system.fireFlyOn) yield break;
 		if(fireFlyLock) yield break;
 		fireFlyLock = true;
-		GameObject ff = (GameObject)Instantiate(fireFly, transform.position- Vector3.forward,Quaternion.identity);
-		ff.particleEmitter.minEmission = 3*(t/20) + 1;
-		ff.particleEmitter.maxEmission = 3*(t/20) + 1;
+		GameObject fly = (GameObject)Instantiate(fireFly, transform.position- Vector3.forward,Quaternion.identity);
+		fly.particleEmitter.minEmission = 3*(t/20) + 1;
+		fly.particleEmitter.maxEmission = 3*(t/20) + 1;
 		
-		ff.SendMessage("setColor",col);
+		fly.SendMessage("setColor",col);
 		yield return new WaitForSeconds(0.2f);
 		fireFlyLock = false;
 	}

@@ -26,12 +26,12 @@ public class flag : MonoBehaviour {
 		system.save(flags.length, "flagLength");
 		for(int k=0; k < flags.length; k++)
 		{
-			Array ff = new Array();
-			var y = flags[k]; if(!(y is Array)) y = Boo.Lang.Runtime.RuntimeServices.Coerce(y, typeof(Array)); ff = (Array) y;
+			Array entry = new Array();
+			var y = flags[k]; if(!(y is Array)) y = Boo.Lang.Runtime.RuntimeServices.Coerce(y, typeof(Array)); entry = (Array) y;
 			
-			system.save(ff[0], "flagName" + k);
-			system.save(ff[1], "flagInt" + k);
-			Debug.Log(ff[0] + ", " + ff[1] + " saved");
+			system.save(entry[0], "flagName" + k);
+			system.save(entry[1], "flagInt" + k);
+			Debug.Log(entry[0] + ", " + entry[1] + " saved");
 		}
 	}
 	

@@ -160,13 +160,13 @@ public class spawner : MonoBehaviour
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator.MoveNext())
         {
-            object i = enumerator.Current;
-            if (i is Transform){}
+            object item = enumerator.Current;
+            if (item is Transform){}
             else
             {
-            	i = Boo.Lang.Runtime.RuntimeServices.Coerce(i, typeof(Transform));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
             }
-            Transform child = (Transform)i;
+            Transform child = (Transform)item;
             burnable b = (burnable)child.gameObject.GetComponent("burnable");
             UnityRuntimeServices.Update(enumerator, child);
             if (b.burning)
@@ -181,13 +181,13 @@ public class spawner : MonoBehaviour
         System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator2.MoveNext())
         {
-            object j = enumerator2.Current;
-            if (j is Transform){}
+            object item = enumerator2.Current;
+            if (item is Transform){}
             else
             {
-            	j = Boo.Lang.Runtime.RuntimeServices.Coerce(j, typeof(Transform));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
             }
-            Transform child = (Transform)j;
+            Transform child = (Transform)item;
             if (((burnable)child.gameObject.GetComponent(typeof(burnable))).burning)
             {
                 ((burnable)child.gameObject.GetComponent(typeof(burnable))).extinguish();
@@ -220,21 +220,21 @@ public class spawner : MonoBehaviour
     {
         for (int i = 0; i < displayedMissions.length; i++)
         {
-            Array obj0 = new Array();
-            object val2 = displayedMissions[i];
-            if (val2 is Array){}
+            Array entry = new Array();
+            object item = displayedMissions[i];
+            if (item is Array){}
             else
             {
-            	val2 = Boo.Lang.Runtime.RuntimeServices.Coerce(val2, typeof(Array));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Array));
             }
-            obj0 = (Array)val2;
-            object val3 = obj0[0];
-            if (val3 is GameObject){}
+            entry = (Array)item;
+            object first = entry[0];
+            if (first is GameObject){}
             else
             {
-            	val3 = Boo.Lang.Runtime.RuntimeServices.Coerce(val3, typeof(GameObject));
+            	first = Boo.Lang.Runtime.RuntimeServices.Coerce(first, typeof(GameObject));
             }
-            GameObject panel = (GameObject)val3;
+            GameObject panel = (GameObject)first;
             panel.SendMessage("exit");
             yield return new WaitForSeconds(0.1f);
         }
@@ -422,13 +422,13 @@ public class spawner : MonoBehaviour
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
         while (enumerator.MoveNext())
         {
-            object val36 = enumerator.Current;
-            if (val36 is Transform){}
+            object item = enumerator.Current;
+            if (item is Transform){}
             else
             {
-            	val36 = Boo.Lang.Runtime.RuntimeServices.Coerce(val36, typeof(Transform));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
             }
-            Transform child = (Transform)val36;
+            Transform child = (Transform)item;
             burnable b = (burnable)child.gameObject.GetComponent("burnable");
             UnityRuntimeServices.Update(enumerator, child);
             if (b.burning)
@@ -534,13 +534,13 @@ public class spawner : MonoBehaviour
             System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(burnables);
             while (enumerator.MoveNext())
             {
-                object val = enumerator.Current;
-                if (val is Transform){}
+                object item = enumerator.Current;
+                if (item is Transform){}
                 else
                 {
-                	val = Boo.Lang.Runtime.RuntimeServices.Coerce(val, typeof(Transform));
+                	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
                 }
-                Transform child = (Transform)val;
+                Transform child = (Transform)item;
                 if ((bool)child.gameObject.GetComponent("oxygenBox"))
                 {
                     oxygenBoxNum++;
@@ -939,13 +939,13 @@ public class spawner : MonoBehaviour
         for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
-            object val19 = waits[i];
-            if (val19 is Array){}
+            object item = waits[i];
+            if (item is Array){}
             else
             {
-            	val19 = Boo.Lang.Runtime.RuntimeServices.Coerce(val19, typeof(Array));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Array));
             }
-            w = (Array)val19;
+            w = (Array)item;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
                 w[1] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]) + v;
@@ -967,13 +967,13 @@ public class spawner : MonoBehaviour
         for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
-            object val26 = waits[i];
-            if (val26 is Array){}
+            object item = waits[i];
+            if (item is Array){}
             else
             {
-            	val26 = Boo.Lang.Runtime.RuntimeServices.Coerce(val26, typeof(Array));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Array));
             }
-            w = (Array)val26;
+            w = (Array)item;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
                 w[1] = 0.01f;
@@ -991,13 +991,13 @@ public class spawner : MonoBehaviour
         for (int i = 0; i < waits.length; i++)
         {
             Array w = new Array();
-            object val27 = waits[i];
-            if (val27 is Array){}
+            object item = waits[i];
+            if (item is Array){}
             else
             {
-            	val27 = Boo.Lang.Runtime.RuntimeServices.Coerce(val27, typeof(Array));
+            	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Array));
             }
-            w = (Array)val27;
+            w = (Array)item;
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(w[0], n))
             {
                 weight = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(w[1]);
@@ -1035,13 +1035,13 @@ public class spawner : MonoBehaviour
             for (int i = 0; i < choices.length; i++)
             {
                 Array choice = new Array();
-                object val29 = choices[i];
-                if (val29 is Array){}
+                object item = choices[i];
+                if (item is Array){}
                 else
                 {
-                	val29 = Boo.Lang.Runtime.RuntimeServices.Coerce(val29, typeof(Array));
+                	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Array));
                 }
-                choice = (Array)val29;
+                choice = (Array)item;
                 float p = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(choice[1]);
                 // An unused entry (weight 0) gets a random weight below 0.9, and used entries
                 // carry at least 1. So every entry is picked once before any repeats, in random
@@ -1059,23 +1059,23 @@ public class spawner : MonoBehaviour
             }
             {
                 Array res = new Array();
-                object val31 = choices[lowestIndex];
-                if (val31 is Array){}
+                object item = choices[lowestIndex];
+                if (item is Array){}
                 else
                 {
-                	val31 = Boo.Lang.Runtime.RuntimeServices.Coerce(val31, typeof(Array));
+                	item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Array));
                 }
-                res = (Array)val31;
+                res = (Array)item;
                 // Adding 1 marks this entry as used for this round. Weights reset only when
                 // phaseChange rebuilds choices.
                 res[1] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(res[1]) + 1;
-                object val31x1 = res[0];
-                if (val31x1 is GameObject){}
+                object prefab = res[0];
+                if (prefab is GameObject){}
                 else
                 {
-                    val31x1 = Boo.Lang.Runtime.RuntimeServices.Coerce(val31x1, typeof(GameObject));
+                    prefab = Boo.Lang.Runtime.RuntimeServices.Coerce(prefab, typeof(GameObject));
                 }
-                target = (GameObject)val31x1;
+                target = (GameObject)prefab;
                 addWait("special", 0.2f);
             }
         }
